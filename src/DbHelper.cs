@@ -1,0 +1,561 @@
+using MySql.Data.MySqlClient;
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using RichTextBoxLinks;
+using System.IO;
+using System.Windows.Forms;
+
+namespace com.soltalin.medical.jalvelor
+{
+    public class DbHelper
+    {
+        private static String connStr;
+        private static MySqlConnection conn;
+
+        public DbHelper()
+        {
+            connStr = "server=localhost;port=3306;user=root;password=<password>; database=demo;";
+        }
+        
+
+
+        public DicomList getDicomListByAccno(string Accno) {
+            string sql = "SELECT * FROM tb_cstore where accnumber=@accno order by id desc";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@accno", Accno); 
+            var ds = new DataSet();
+            var dictList = new DicomList(); 
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+
+                for (int i = (dt.Rows.Count) - 1; i >= 0; i--)
+                {
+                   
+                    var item = new DicomListItem();
+                    if (dt.Rows[i]["id"] is long id)
+                    {
+                        item.Id = id;
+                    }
+                    item.Accno = dt.Rows[i]["accnumber"] as string;
+                    if (dt.Rows[i]["birthday"] is DateTime birthday)
+                    {
+                        item.Birthday = birthday;
+                    } 
+                    item.FileName = dt.Rows[i]["filename"] as string;
+                    item.Gender = dt.Rows[i]["gender"] as string;
+                    item.Modaility = dt.Rows[i]["modaility"] as string;
+                    item.Name = dt.Rows[i]["patname"] as string;
+                    item.PatientId = dt.Rows[i]["patid"] as string;
+                    if (dt.Rows[i]["studydate"] is DateTime studydate)
+                    {
+                        item.StudyDate = studydate;
+                    }
+                    item.Uuid = dt.Rows[i]["uuid"] as string;
+                    if (dt.Rows[i]["curindex"] is long curindex)
+                    {
+                        item.Index = curindex;
+                    }
+                    dictList.Add(item);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.Assert(false, e.Message);
+            }
+
+            return dictList;
+        }
+
+        public static string GetStartDirectory()
+        {
+            string path = Process.GetCurrentProcess().StartInfo.WorkingDirectory;
+            if (string.IsNullOrEmpty(path))
+            { 
+                path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+
+                path = path.Substring(6);
+
+            }
+
+            return path;
+        }
+
+        private static MySqlConnection Conn
+        {
+            get
+            {
+                if (conn == null)
+                {
+
+                    conn = new MySqlConnection(connStr);
+                }
+
+                if (conn.State != ConnectionState.Open)
+                {
+                    conn.Open();
+                }
+
+                return conn;
+            }
+        }
+
+        public bool Adduser(String idtext, String name, String rank, String pw)//进Form 3，添加用户
+        {
+
+            Int16 id = Convert.ToInt16(idtext);
+            Int32 id2 = id;//转为MySql类型
+            const String sql = "insert into users values (@id,@name,@rank,@pw)";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@id", id2);
+            cmd.Parameters.AddWithValue("@rank", rank);
+            cmd.Parameters.AddWithValue("@name", name);
+            cmd.Parameters.AddWithValue("@pw", pw);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public bool Itemdel(string name) //项目Form 3 删除条目
+        {
+            const string sql = "delete from items where name = @name";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public bool Login( String user , String pw )//用户Login
+        {
+            const string sql = "SELECT rank FROM users where name= @name  and password = @pw limit 1";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", user);
+            cmd.Parameters.AddWithValue("@pw", pw);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                if (dt.Rows.Count > 0) 
+
+                {
+                    
+                    return true;
+                }
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public int Class_id(string name, out string msg ) //项目Form 3.1 inputdialog查重复能找到类
+        {
+            const string sql = "SELECT  id FROM items where name = @name limit 1 ";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            var ds = new DataSet();
+            DataTable dt = new DataTable ();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                dt = ds.Tables[0];
+                 
+                msg = "";
+
+                if (dt.Rows.Count > 0) 
+                {
+                    msg = "success";
+                }
+                DataRow dr = dt.Rows[0];
+                int message = (int)dr["id"];
+                return message; 
+            }
+            catch (Exception exception)
+            {   
+                msg = exception.Message;
+                return -1;
+            }
+        }
+        public int Class_id2(string name, out string msg)
+        {
+            const string sql = "SELECT  id FROM combox where item = @name limit 1 ";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            var ds = new DataSet();
+            DataTable dt = new DataTable();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                dt = ds.Tables[0];
+
+                msg = "";
+
+                if (dt.Rows.Count > 0)
+                {
+                    msg = "success";
+                }
+                DataRow dr = dt.Rows[0];
+                int message = (int)dr["id"];
+                return message;
+            }
+            catch (Exception exception)
+            {
+                msg = exception.Message;
+                return -1;
+            }
+        }
+
+        public DataTable Itemslist(string class_id ) //项目Form 3.2  按class列出对应条目
+        {
+            
+            string sql = "SELECT  id,name,type,class  FROM items where class like @classStart or class like @classMid or class like @classEnd or class = @classId order by id; "; //主程序用
+
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@classStart", class_id + ",%");
+            cmd.Parameters.AddWithValue("@classMid", "%," + class_id + ",%");
+            cmd.Parameters.AddWithValue("@classEnd", "%," + class_id);
+            cmd.Parameters.AddWithValue("@classId", class_id ?? "");
+            var ds = new DataSet();
+            var dt = new DataTable();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                dt = ds.Tables[0];
+                return dt;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+                return dt;
+            }
+        }
+        public DataTable Itemslist2(string class_id)
+        {
+
+            string sql = "SELECT  id,class,item  FROM combox where class like @classStart or class like @classMid or class like @classEnd or class = @classId order by id; "; //主程序用
+
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@classStart", class_id + ",%");
+            cmd.Parameters.AddWithValue("@classMid", "%," + class_id + ",%");
+            cmd.Parameters.AddWithValue("@classEnd", "%," + class_id);
+            cmd.Parameters.AddWithValue("@classId", class_id ?? "");
+            var ds = new DataSet();
+            var dt = new DataTable();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                dt = ds.Tables[0];
+                return dt;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+                return dt;
+            }
+        }
+        public bool Itemadd(string name , string class_id ) //项目Form 3.3 添加条目
+        {
+            const string sql = "insert into items (name,type,class,item_table) values (@name,'box',@class_id,'t1');";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            cmd.Parameters.AddWithValue("@class_id", class_id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+                return false;
+            }
+        }
+        public bool Itemadd2(string name, string class_id)
+        {
+            const string sql = "insert into combox (item,class) values (@name,@class_id);";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            cmd.Parameters.AddWithValue("@class_id", class_id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+                return false;
+            }
+        }
+        public bool Haveitem(string name )//项目Form4+ ，以及他们copy进去时职工sql检查重名..快捷检查是否有重名项目
+        {
+            const string sql = "select name from items where name =@name";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                if (dt.Rows.Count > 0)
+                {
+                    return true;
+                }
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public bool Haveitem2(string name)
+        {
+            const string sql = "select item from combox where item =@name";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@name", name);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                if (dt.Rows.Count > 0)
+                {
+                    return true;
+                }
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+
+        public int Item_maxid()
+        {
+            const string sql = "select max(id) from items";
+            var cmd = new MySqlCommand(sql);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                DataRow re = dt.Rows[0];
+                int ct = (int)re["max(id)"];
+                return ct;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return 0;
+        }
+        
+        public  string Item_class(int id ) //项目Form3.4 右键  ，分类列出属于父项目的具有该属性的id
+        {
+            const string sql = "select class from items where id=@id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                DataRow re = dt.Rows[0];
+                string ct = re["class"].ToString();
+                return ct;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return "false"; 
+        }
+        public string Item_class2(int id)
+        {
+            const string sql = "select class from combox where id=@id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                DataTable dt = ds.Tables[0];
+                DataRow re = dt.Rows[0];
+                string ct = re["class"].ToString();
+                return ct;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return "false";
+        }
+        public bool Itemrename(int id, String newname)
+        {
+            const string sql = "update items set name=@newname where id= @id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@newname", newname);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public bool Itemrename2(int id, String newname)
+        {
+            const string sql = "update combox set item=@newname where id= @id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@newname", newname);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public DataTable Comboxfind2(int id)
+        {
+
+            string sql = "select item from combox where class= @id"; //主程序用
+
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            var dt = new DataTable();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                dt = ds.Tables[0];
+                return dt;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+                return dt;
+            }
+        }
+
+        public bool Itemreclass(int id, String newclass)
+        {
+            const string sql = "update items set class=@newclass where id= @id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@newclass", newclass);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+        public bool Itemreclass2(int id, String newclass)
+        {
+            const string sql = "update combox set class=@newclass where id= @id";
+            var cmd = new MySqlCommand(sql);
+            cmd.Parameters.AddWithValue("@newclass", newclass);
+            cmd.Parameters.AddWithValue("@id", id);
+            var ds = new DataSet();
+            try
+            {
+                cmd.Connection = Conn;
+                var sda = new MySqlDataAdapter(cmd);
+                sda.Fill(ds);
+                return true;
+            }
+            catch (Exception exception)
+            {
+                Debug.Assert(false, exception.Message);
+            }
+
+            return false;
+        }
+    }
+}
