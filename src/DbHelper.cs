@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using RichTextBoxLinks;
 using System.IO;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using 参考类;
 
 namespace com.soltalin.medical.jalvelor
 {

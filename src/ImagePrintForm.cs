@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using 参考类;
 
 namespace com.soltalin.medical.jalvelor
 {

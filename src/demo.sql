@@ -1,0 +1,35 @@
+-- 数据库demo的表结构
+CREATE TABLE IF NOT EXISTS users (
+  id INT NOT NULL PRIMARY KEY,
+  name VARCHAR(64),
+  `rank` VARCHAR(64),
+  password VARCHAR(64)
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS items (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name VARCHAR(255),
+  type VARCHAR(64),
+  class VARCHAR(255),
+  item_table VARCHAR(64)
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS combox (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  class VARCHAR(255),
+  item VARCHAR(255)
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS tb_cstore (
+  id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  accnumber VARCHAR(64),
+  patname VARCHAR(255),
+  patid VARCHAR(64),
+  gender VARCHAR(16),
+  birthday DATETIME,
+  studydate DATETIME,
+  modaility VARCHAR(16),
+  filename VARCHAR(1024),
+  uuid VARCHAR(128),
+  curindex BIGINT
+) DEFAULT CHARSET=utf8mb4;
