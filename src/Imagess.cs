@@ -223,11 +223,11 @@ namespace com.soltalin.medical.jalvelor
             for (int k = 1; k < tabControl1.TabCount; k++)
             {
                 // Titles are "LESION-OPERATION" in upper case. A name that itself contains '-'
-                // gives more than two parts, and the break then stops saving that tab and every
-                // tab after it.
+                // gives more than two parts; that tab is skipped and the tabs after it are still
+                // saved.
                 string[] ss = tabControl1.TabPages[k].Text.Split('-');
                 if (ss.Length != 2)
-                    break;
+                    continue;
                 string LesionName = ss[0];
                 string OperationName = ss[1];
                 XmlNodeList xxx = root.SelectNodes("Lesion");
