@@ -37,12 +37,13 @@ namespace Jalvelor.Tests
             List<Image> frames = list.GetImageListAt(0, false);
 
             Assert.Equal(12, frames.Count);
-            // Pixel (x,y) of frame f is (x*8+f*16)%256; 8-bit without a window is shown as stored.
+            // Pixel (x,y) of frame f is (x*8+f*16)%256; without a window each frame's min/max (0..248)
+            // is stretched to 0..255.
             foreach (int f in new[] { 0, 1, 11 })
                 foreach (int x in new[] { 0, 3, 31 })
-                    Assert.Equal((x * 8 + f * 16) % 256, ((Bitmap)frames[f]).GetPixel(x, 7).R);
+                    Assert.Equal((x * 8 + f * 16) % 256 * 255 / 248, ((Bitmap)frames[f]).GetPixel(x, 7).R);
             Assert.NotEqual(((Bitmap)frames[0]).GetPixel(3, 7), ((Bitmap)frames[1]).GetPixel(3, 7));
-            Assert.Equal((3 * 8 + 5 * 16) % 256, ((Bitmap)list.GetImageAt(0, 5, false)).GetPixel(3, 0).R);
+            Assert.Equal((3 * 8 + 5 * 16) % 256 * 255 / 248, ((Bitmap)list.GetImageAt(0, 5, false)).GetPixel(3, 0).R);
 
             // With the information drawn on it the frame changes, and keeps its size.
             var info = (Bitmap)list.GetImageAt(0, 5, true);

@@ -8,7 +8,7 @@ namespace Dicom.Imaging
 {
     internal sealed class PixelBuffer
     {
-        private int _width, _height, _samples, _bits, _bitsStored;
+        private int _width, _height, _samples, _bits;
         private bool _signed, _planar, _monochrome1;
         private double _slope, _intercept, _center, _windowWidth;
         private byte[] _buffer;
@@ -33,7 +33,6 @@ namespace Dicom.Imaging
                     Frames = image.GetNumberOfDimensions() > 2 ? (int)image.GetDimension(2) : 1,
                     _samples = format.GetSamplesPerPixel(),
                     _bits = format.GetBitsAllocated(),
-                    _bitsStored = format.GetBitsStored(),
                     _signed = format.GetPixelRepresentation() == 1,
                     _planar = image.GetPlanarConfiguration() == 1,
                     _monochrome1 = image.GetPhotometricInterpretation().GetString().Trim() == "MONOCHROME1",
@@ -58,8 +57,7 @@ namespace Dicom.Imaging
         }
 
         /// <summary>
-        /// Grey: rescale, then the window (0028,1050/1051) when the file has one, else the bit range for
-        /// 8-bit data and the frame's min/max for more; MONOCHROME1 inverted. RGB: both planar configurations.
+        /// Grey: rescale, then the window (0028,1050/1051) when the file has one, else the frame's min/max; MONOCHROME1 inverted. RGB: both planar configurations.
         /// </summary>
         internal IImage Render(int frame)
         {
@@ -95,11 +93,6 @@ namespace Dicom.Imaging
                 {
                     lo = _center - _windowWidth / 2;
                     hi = _center + _windowWidth / 2;
-                }
-                else if (_bitsStored <= 8)
-                {
-                    lo = (_signed ? -128 : 0) * _slope + _intercept;
-                    hi = lo + 255 * _slope;
                 }
                 else
                 {
