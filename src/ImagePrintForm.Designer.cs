@@ -219,6 +219,7 @@ namespace com.soltalin.medical.jalvelor
             this.panel2.Name = "panel2";
             this.panel2.Size = new System.Drawing.Size(643, 55);
             this.panel2.TabIndex = 36;
+            this.panel2.Paint += new System.Windows.Forms.PaintEventHandler(this.panel2_Paint_1);
             // 
             // surgerydatetxt
             // 

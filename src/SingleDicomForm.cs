@@ -316,6 +316,7 @@ namespace com.soltalin.medical.jalvelor
             // trackBar1
             // 
             this.trackBar1.Location = new System.Drawing.Point(685, 12);
+            this.trackBar1.Minimum = 1;
             this.trackBar1.Name = "trackBar1";
             this.trackBar1.Size = new System.Drawing.Size(186, 45);
             this.trackBar1.TabIndex = 19;
