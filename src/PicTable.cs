@@ -82,8 +82,8 @@ namespace com.soltalin.medical.jalvelor
                 {
                     FileConfig.Instance.Fps = value;
                 }
-                // Pause leaves IsPlaying set and only Stop clears it, so a rate change after Pause
-                // resumes playback at the new rate.
+                // A rate change during playback restarts it at the new rate; after Pause or Stop
+                // the rate is only stored.
                 if (_isPlaying)
                 {
                     Pause();
@@ -659,7 +659,8 @@ namespace com.soltalin.medical.jalvelor
 
 
         /// <summary>
-        /// ContinuePlay and PartPlay leave IsPlaying unchanged.
+        /// Like Play, sets IsPlaying even when no cell is selected. PartPlay leaves IsPlaying
+        /// unchanged.
         /// </summary>
         public void ContinuePlay()
         {
@@ -668,6 +669,7 @@ namespace com.soltalin.medical.jalvelor
             {
                 item.ContinuePlay(_fps);
             }
+            IsPlaying = true;
         }
 
 
@@ -693,7 +695,7 @@ namespace com.soltalin.medical.jalvelor
         }
 
         /// <summary>
-        /// Pauses every cell but leaves IsPlaying set.
+        /// Pauses every cell and clears IsPlaying.
         /// </summary>
         public void Pause()
         {
@@ -708,7 +710,7 @@ namespace com.soltalin.medical.jalvelor
                     }
                 }
             }
-
+            IsPlaying = false;
         }
 
 
@@ -850,7 +852,7 @@ namespace com.soltalin.medical.jalvelor
                     AForge.Video.FFMPEG.VideoCodec code = (AForge.Video.FFMPEG.VideoCodec)Enum.Parse(typeof(AForge.Video.FFMPEG.VideoCodec), "55555555");
 
                     writter.Open(fileName, bmp.Width, bmp.Height, Fps, code);
-                    for (int i = 1; i < GetPicCoutAt(index); i++)
+                    for (int i = 0; i < GetPicCoutAt(index); i++)
                     {
                         writter.WriteVideoFrame(GetImgsAt(index, i) as Bitmap);
                     }
