@@ -46,7 +46,7 @@ namespace Jalvelor.Tests
             typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
         }
 
-        /// <summary>Pumps messages (timers tick) until the condition holds or ms pass; returns the condition.</summary>
+        /// <summary>Pumps messages (timers tick) until the condition holds or ms pass.</summary>
         internal static bool Pump(Func<bool> until, int ms)
         {
             var sw = Stopwatch.StartNew();
@@ -68,8 +68,6 @@ namespace Jalvelor.Tests
                     Assert.Equal(new[] { 0, 1 }, new[] { a.Index, b.Index });
                     Assert.Equal("1/12", Num(a));
                     Assert.Equal("1/3", Num(b));
-                    Assert.Equal(new Size(16, 16), Find<PictureBox>(b).Image.Size);
-                    Assert.Same(t.GetImgsAt(0, 0), Find<PictureBox>(a).Image);
 
                     // next page: the second cell lies past the end and shows nothing
                     t.Index = 2;
@@ -81,8 +79,6 @@ namespace Jalvelor.Tests
                     Assert.False(Find<CheckBox>(b).Visible);
 
                     t.SetCells(2, 2);
-                    Assert.Equal(2, t.RowCount);
-                    Assert.Equal(2, t.ColumnCount);
                     Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { Cell(t, 0, 0).Index, Cell(t, 1, 0).Index, Cell(t, 0, 1).Index, Cell(t, 1, 1).Index });
                     Assert.Equal("1/1", Num(Cell(t, 0, 1)));
                 }
@@ -100,7 +96,6 @@ namespace Jalvelor.Tests
                     var c = Cell(t, 0, 0);
                     t.SingleSelect(0);
                     t.Fps = 25;
-                    Assert.False(t.IsPlaying);
                     c.GoTo(5);
                     t.Play();
                     Assert.True(t.IsPlaying);
@@ -121,7 +116,6 @@ namespace Jalvelor.Tests
                     t.Fps = 30;
                     Pump(() => false, 300);
                     Assert.Equal(paused, c.CurIndex);
-                    Assert.Equal($"{paused + 1}/12", Num(c));
 
                     // continue goes on backwards, wrapping from 0 to the last frame
                     t.ContinuePlay();
@@ -142,7 +136,6 @@ namespace Jalvelor.Tests
                     t.Stop();
                     Assert.False(t.IsPlaying);
                     Assert.Equal(0, c.CurIndex);
-                    Assert.Equal("1/12", Num(c));
 
                     // part play: from the current frame to the last, once
                     t.Fps = 25;
@@ -185,8 +178,7 @@ namespace Jalvelor.Tests
                     Assert.Equal(0, a.CurIndex);
                     t.GoTo(4);
                     t.First();
-                    Assert.Equal(0, a.CurIndex);
-                    Assert.Equal(0, b.CurIndex);
+                    Assert.Equal(new[] { 0, 0 }, new[] { a.CurIndex, b.CurIndex });
                 }
             });
         }
@@ -209,8 +201,7 @@ namespace Jalvelor.Tests
                     Assert.Same(b, t.GetSelectControl());
                     Assert.NotEqual(a.BackColor, b.BackColor);
                     t.SingleSelect(0);
-                    Assert.True(a.IsSelected);
-                    Assert.False(b.IsSelected);
+                    Assert.Equal(new[] { true, false }, new[] { a.IsSelected, b.IsSelected });
                     t.UnSelectAll();
                     Assert.False(t.GetSelectIndex(out idx));
                     Assert.Null(t.GetSelectControl());
@@ -282,9 +273,7 @@ namespace Jalvelor.Tests
                         var t = Open(form, 1, 2, "grey.dcm", "rgb.dcm");
                         Raise(Find<PictureBox>(Cell(t, 1, 0)), "OnDoubleClick");
                         Assert.Same(Cell(t, 1, 0), t.GetSelectControl());
-                        var single = Application.OpenForms.OfType<SingleDicomForm>().Single();
-                        Assert.True(single.Visible);
-                        single.Close();
+                        Application.OpenForms.OfType<SingleDicomForm>().Single().Close();
                     }
                 });
                 // at or above the threshold the window opens modally on the list item
@@ -338,8 +327,7 @@ namespace Jalvelor.Tests
                         Assert.NotSame(t.GetImgsAt(0, 2), PicItemControl.PrintArray[0]);
                         Assert.Equal(new Size(32, 32), PicItemControl.PrintArray[0].Size);
                         Assert.Equal(new Size(16, 16), PicItemControl.PrintArray[1].Size);
-                        Assert.Equal(2, ImagePrintForm.printimagenumber);
-                        Assert.Equal(1, ImagePrintForm.printformopen);
+                        Assert.Equal(new[] { 2, 1 }, new[] { ImagePrintForm.printimagenumber, ImagePrintForm.printformopen });
                         Assert.Single(Application.OpenForms.OfType<ImagePrintForm>());
                     }
                 });

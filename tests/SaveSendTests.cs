@@ -62,8 +62,7 @@ namespace Jalvelor.Tests
 
         private static string Probe(string file)
         {
-            var p = Process.Start(new ProcessStartInfo("ffprobe", "-v error -count_frames -select_streams v:0 -show_entries stream=nb_read_frames,width,height,r_frame_rate -of csv=p=0 \"" + file + "\"")
-            { RedirectStandardOutput = true, UseShellExecute = false });
+            var p = Process.Start(new ProcessStartInfo("ffprobe", $"-v error -count_frames -select_streams v:0 -show_entries stream=nb_read_frames,width,height,r_frame_rate -of csv=p=0 \"{file}\"") { RedirectStandardOutput = true, UseShellExecute = false });
             string s = p.StandardOutput.ReadToEnd().Trim();
             p.WaitForExit();
             return s;
