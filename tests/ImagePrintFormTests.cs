@@ -14,12 +14,11 @@ using static Jalvelor.Tests.SingleDicomFormTests;
 namespace Jalvelor.Tests
 {
     /// <summary>
-    /// The print sheet, opened as PicItemControl's "打印" opens it: the images are in the static
+    /// The print sheet, opened as PicItemControl's "打印" opens it: the images in the static
     /// PicItemControl.PrintArray, the layout in the static printrow/printcol.
     /// </summary>
     public class ImagePrintFormTests
     {
-        /// <summary>Opens the form on count images with the default 3x4 layout, runs test, closes it.</summary>
         private static List<string> WithForm(int count, Action<ImagePrintForm, PictureBoxTable> test, Action<Form> answer = null)
         {
             PicItemControl.PrintArray.Clear();
@@ -46,21 +45,11 @@ namespace Jalvelor.Tests
             b.PerformClick();
         }
 
-        /// <summary>The colours of the images in the table's list, as image numbers.</summary>
-        private static int[] Order(PictureBoxTable t)
-        {
-            return t.Imgs.Select(i => Enumerable.Range(0, 30).First(n => Colour(n).ToArgb() == ((Bitmap)i).GetPixel(0, 0).ToArgb())).ToArray();
-        }
+        private static int[] Order(PictureBoxTable t) => t.Imgs.Select(i => (int)i.Tag).ToArray();
 
-        private static string Title(int count, int cells)
-        {
-            return "影像打印（已选择的打印影像：" + count + "张，当前界面可以打印" + cells + "张)";
-        }
+        private static string Title(int count, int cells) => "影像打印（已选择的打印影像：" + count + "张，当前界面可以打印" + cells + "张)";
 
-        private static void Yes(Form m)
-        {
-            m.DialogResult = DialogResult.Yes;
-        }
+        private static void Yes(Form m) => m.DialogResult = DialogResult.Yes;
 
         [Fact]
         public void LayoutButtonsSetGridAndTitle()
@@ -69,14 +58,12 @@ namespace Jalvelor.Tests
             {
                 Assert.Equal(Title(5, 12), f.Text);
                 Click(f, "btn2X3");
-                Assert.Equal(2, t.tableLayoutPanel1.RowCount);
-                Assert.Equal(3, t.tableLayoutPanel1.ColumnCount);
+                Assert.Equal(new[] { 2, 3 }, new[] { t.tableLayoutPanel1.RowCount, t.tableLayoutPanel1.ColumnCount });
                 Assert.Equal(Title(5, 6), f.Text);
-                Assert.Equal(Colour(4).ToArgb(), Pixel(t, 4).ToArgb());
+                Shows(t, 4, 4);
             });
-            // The layout is kept for the next sheet.
-            Assert.Equal(2, ImagePrintForm.printrow);
-            Assert.Equal(3, ImagePrintForm.printcol);
+            // Kept for the next sheet.
+            Assert.Equal(new[] { 2, 3 }, new[] { ImagePrintForm.printrow, ImagePrintForm.printcol });
         }
 
         [Fact]
@@ -90,7 +77,7 @@ namespace Jalvelor.Tests
                 Assert.Equal(new[] { 0, 2, 4 }, Order(t));
                 Assert.Empty(t.SelectedIndex);
                 Assert.Equal(Title(3, 12), f.Text);
-                Assert.Equal(Colour(2).ToArgb(), Pixel(t, 1).ToArgb());
+                Shows(t, 1, 2);
             }, Yes);
             Assert.Contains("是否确定要删除该影像吗", seen.Single());
         }
@@ -104,7 +91,7 @@ namespace Jalvelor.Tests
                 Click(f, "ImgForwardbtn");
                 Assert.Equal(new[] { 0, 2, 1, 3, 4 }, Order(t));
                 Assert.Equal(new[] { 1 }, t.SelectedIndex);
-                Assert.Equal(Colour(2).ToArgb(), Pixel(t, 1).ToArgb());
+                Shows(t, 1, 2);
                 Click(f, "ImgBackbtn");
                 Click(f, "ImgBackbtn");
                 Assert.Equal(new[] { 0, 1, 3, 2, 4 }, Order(t));
@@ -117,7 +104,7 @@ namespace Jalvelor.Tests
         {
             WithForm(5, (f, t) =>
             {
-                // Nothing moves and the selection, which would point past the end, is dropped.
+                // Nothing moves, and the selection, which would point past the end, is dropped.
                 ClickCell(t, 0);
                 Click(f, "ImgForwardbtn");
                 Assert.Empty(t.SelectedIndex);
@@ -143,49 +130,47 @@ namespace Jalvelor.Tests
             string ward = Path.Combine(Application.StartupPath, "wardname.txt");
             File.WriteAllLines(surgery, new[] { "冠脉造影", "支架植入" });
             File.WriteAllLines(ward, new[] { "心内科" });
+            try
+            {
+                WithForm(1, (f, t) =>
+                {
+                    var surgeries = Field<ComboBox>(f, "surgerynamecombo");
+                    var wards = Field<ComboBox>(f, "wardcombo");
+                    Func<ComboBox, string> items = c => string.Join(",", c.Items.Cast<string>());
+                    Click(f, "xxwhbtn");
+                    Assert.Equal(new[] { "冠脉造影,支架植入", "心内科" }, new[] { items(surgeries), items(wards) });
+                    // Each drop-down reads the files again; the surgery one reads both.
+                    File.WriteAllLines(surgery, new[] { "球囊扩张" });
+                    File.WriteAllLines(ward, new[] { "心外科", "急诊科" });
+                    Raise(wards, "OnDropDown", EventArgs.Empty);
+                    Assert.Equal(new[] { "冠脉造影,支架植入", "心外科,急诊科" }, new[] { items(surgeries), items(wards) });
+                    File.WriteAllLines(ward, new[] { "急诊科" });
+                    Raise(surgeries, "OnDropDown", EventArgs.Empty);
+                    Assert.Equal(new[] { "球囊扩张", "急诊科" }, new[] { items(surgeries), items(wards) });
+                });
+            }
+            finally
+            {
+                // Under dotnet test the program's folder is the test host's.
+                File.Delete(surgery);
+                File.Delete(ward);
+            }
+        }
+
+        [Fact]
+        public void HeaderUnderlinesTheName()
+        {
             WithForm(1, (f, t) =>
             {
-                var surgeries = Field<ComboBox>(f, "surgerynamecombo");
-                var wards = Field<ComboBox>(f, "wardcombo");
-                Click(f, "xxwhbtn");
-                Assert.Equal(new object[] { "冠脉造影", "支架植入" }, surgeries.Items.Cast<object>());
-                Assert.Equal(new object[] { "心内科" }, wards.Items.Cast<object>());
-                // Each drop-down reads the files again.
-                File.WriteAllLines(surgery, new[] { "球囊扩张" });
-                File.WriteAllLines(ward, new[] { "心外科", "急诊科" });
-                Raise(wards, "OnDropDown", EventArgs.Empty);
-                Assert.Equal(2, wards.Items.Count);
-                Assert.Equal(2, surgeries.Items.Count);
-                Raise(surgeries, "OnDropDown", EventArgs.Empty);
-                Assert.Equal(new object[] { "球囊扩张" }, surgeries.Items.Cast<object>());
+                // panel2 as PrintPage captures it.
+                var panel = Field<Panel>(f, "panel2");
+                var name = Field<TextBox>(f, "nametxt");
+                using (var bmp = new Bitmap(panel.Width, panel.Height))
+                {
+                    panel.DrawToBitmap(bmp, new Rectangle(Point.Empty, panel.Size));
+                    Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(name.Left + name.Width / 2, name.Bottom).ToArgb());
+                }
             });
-        }
-
-        private static string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-
-        /// <summary>Waits (bounded) for a PDF that cups-pdf wrote after since, until its size stops changing.</summary>
-        private static string WaitForPdf(DateTime since)
-        {
-            long last = -1;
-            for (int i = 0; i < 150; i++)
-            {
-                Thread.Sleep(200);
-                var pdf = Directory.Exists(PdfDir) ? new DirectoryInfo(PdfDir).GetFiles("*.pdf").FirstOrDefault(p => p.LastWriteTimeUtc >= since) : null;
-                if (pdf != null && pdf.Length > 0 && pdf.Length == last)
-                    return pdf.FullName;
-                last = pdf == null ? -1 : pdf.Length;
-            }
-            throw new TimeoutException("no PDF in " + PdfDir);
-        }
-
-        /// <summary>Checks the PDF holds the three pictures PrintPage draws (title strip, fields, image grid), then deletes it.</summary>
-        private static void AssertSheet(string pdf)
-        {
-            var p = Process.Start(new ProcessStartInfo("pdfimages", "-list \"" + pdf + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
-            string list = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            File.Delete(pdf);
-            Assert.Equal(3, list.Split('\n').Count(l => l.TrimStart().StartsWith("1 ")));
         }
 
         [Fact]
@@ -208,29 +193,51 @@ namespace Jalvelor.Tests
             Assert.Equal(1, pages);
         }
 
+        private static readonly string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+
+        /// <summary>
+        /// Waits (bounded) for the PDF cups-pdf writes, checks it holds the three pictures
+        /// PrintPage draws (title strip, fields, image grid), and deletes it.
+        /// </summary>
+        private static void AssertPrinted(DateTime since)
+        {
+            FileInfo pdf = null;
+            long last = -1;
+            for (int i = 0; i < 150 && (pdf == null || pdf.Length == 0 || pdf.Length != last); i++)
+            {
+                last = pdf == null ? -1 : pdf.Length;
+                Thread.Sleep(200);
+                pdf = Directory.Exists(PdfDir) ? new DirectoryInfo(PdfDir).GetFiles("*.pdf").FirstOrDefault(p => p.LastWriteTimeUtc >= since) : null;
+            }
+            Assert.NotNull(pdf);
+            var run = Process.Start(new ProcessStartInfo("pdfimages", "-list \"" + pdf.FullName + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            string list = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            pdf.Delete();
+            Assert.Equal(3, list.Split('\n').Count(l => l.TrimStart().StartsWith("1 ")));
+        }
+
         [Fact]
         public void PrintThroughTheDialogWritesAPdf()
         {
             DateTime since = DateTime.UtcNow.AddSeconds(-1);
             var seen = WithForm(6, (f, t) => Click(f, "Print"), m => m.DialogResult = DialogResult.OK);
             Assert.Single(seen);
-            AssertSheet(WaitForPdf(since));
+            AssertPrinted(since);
         }
 
         [Fact]
         public void QuickPrintWritesAPdfWithoutAsking()
         {
             DateTime since = DateTime.UtcNow.AddSeconds(-1);
-            var seen = WithForm(6, (f, t) => Click(f, "QuickPrint"));
-            Assert.Empty(seen);
-            AssertSheet(WaitForPdf(since));
+            Assert.Empty(WithForm(6, (f, t) => Click(f, "QuickPrint")));
+            AssertPrinted(since);
         }
 
         [Fact]
         public void PageSetupOpensItsDialog()
         {
-            var seen = WithForm(1, (f, t) => Click(f, "pagesetbtn"));
-            Assert.Single(seen);
+            Assert.Single(WithForm(1, (f, t) => Click(f, "pagesetbtn")));
         }
 
         [Fact]
@@ -244,9 +251,8 @@ namespace Jalvelor.Tests
                 {
                     f.Show();
                     Application.DoEvents();
-                    var tabs = Field<TabControl>(f, "tabControl1").TabPages.Cast<TabPage>().Select(p => p.Text);
-                    Assert.Equal(new[] { "打印设置", "编辑" }, tabs);
-                    Assert.Equal(2, f.pictureBoxTable1.GetImageCount());
+                    Assert.Equal(new[] { "打印设置", "编辑" }, Field<TabControl>(f, "tabControl1").TabPages.Cast<TabPage>().Select(p => p.Text));
+                    Shows(f.pictureBoxTable1, 1, 1);
                     f.Close();
                 }
             });
@@ -256,21 +262,14 @@ namespace Jalvelor.Tests
         [Fact]
         public void GetThumbnailFitsTheImageInTheBox()
         {
-            var big = new Bitmap(80, 40);
-            using (var g = Graphics.FromImage(big)) g.Clear(Color.Red);
-            var small = new Bitmap(10, 20);
-            using (var g = Graphics.FromImage(small)) g.Clear(Color.Red);
-            using (var b = ImagePrintForm.GetThumbnail(big, 40, 40))
-            using (var s = ImagePrintForm.GetThumbnail(small, 40, 40))
+            Func<int, int, Bitmap> red = (w, h) => { var b = new Bitmap(w, h); using (var g = Graphics.FromImage(b)) g.Clear(Color.Red); return b; };
+            // 80x40 becomes 40x20, centred 10 px down; 10x20 keeps its size, centred.
+            using (var b = ImagePrintForm.GetThumbnail(red(80, 40), 40, 40))
+            using (var s = ImagePrintForm.GetThumbnail(red(10, 20), 40, 40))
             {
-                // 80x40 becomes 40x20, centred 10 px down; 10x20 keeps its size, centred.
                 Assert.Equal(new Size(40, 40), b.Size);
-                Assert.Equal(0, b.GetPixel(20, 5).A);
-                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(20, 20).ToArgb());
-                Assert.Equal(0, b.GetPixel(20, 35).A);
-                Assert.Equal(0, s.GetPixel(12, 20).A);
-                Assert.Equal(Color.Red.ToArgb(), s.GetPixel(20, 20).ToArgb());
-                Assert.Equal(0, s.GetPixel(20, 8).A);
+                Assert.Equal(new[] { 0, 255, 0 }, new int[] { b.GetPixel(20, 5).A, b.GetPixel(20, 20).R, b.GetPixel(20, 35).A });
+                Assert.Equal(new[] { 0, 255, 0 }, new int[] { s.GetPixel(12, 20).A, s.GetPixel(20, 20).R, s.GetPixel(20, 8).A });
             }
         }
     }
