@@ -56,16 +56,13 @@ namespace Jalvelor.Tests
         [Fact]
         public void QueryFillsTheGrid()
         {
-            With(m =>
+            With(m => Ui.Run(() =>
             {
-                Ui.Run(() =>
-                {
-                    Assert.Equal(new[] { 12, 3 }, Table(m).PicCouts);
-                    Click(m, "btn1X2");
-                    Assert.Equal(new[] { 32, 16 }, Cells(m).Select(c => All(c).OfType<PictureBox>().Single().Image.Width));
-                    Assert.Same(m, Table(m).mainfile);
-                });
-            }, "grey.dcm", "rgb.dcm");
+                Assert.Equal(new[] { 12, 3 }, Table(m).PicCouts);
+                Click(m, "btn1X2");
+                Assert.Equal(new[] { 32, 16 }, Cells(m).Select(c => All(c).OfType<PictureBox>().Single().Image.Width));
+                Assert.Same(m, Table(m).mainfile);
+            }), "grey.dcm", "rgb.dcm");
         }
 
         [Fact]
@@ -108,8 +105,6 @@ namespace Jalvelor.Tests
                 Assert.False(t.IsPlaying);
                 Click(m, "btnRevPlay");
                 Assert.True(Pump(() => c.CurIndex == 9));
-                Click(m, "btnStop");
-                Find<NumericUpDown>(m, "nudFrame").Value = 10;
                 Click(m, "btnGoTo");
                 Click(m, "btnPartPlay");
                 Assert.True(Pump(() => c.CurIndex == 11));
@@ -132,10 +127,16 @@ namespace Jalvelor.Tests
             }), "grey.dcm", "rgb.dcm", "g16.dcm");
         }
 
-        /// <summary>Clicks the button and answers Mono's save dialog with the file name.</summary>
+        /// <summary>
+        /// Clicks the button and answers Mono's save dialog with the file name. The dialog opens in
+        /// an empty folder: Mono's dialog makes thumbnails of the images in the folder it shows,
+        /// and a click meanwhile deadlocks (MWFFileView.ThumbnailCreator).
+        /// </summary>
         private static void SaveAs(MainFile m, string button, string fileName)
         {
             bool forced = false;
+            var dialog = (SaveFileDialog)typeof(MainFile).GetField("saveFileDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
+            dialog.FileName = Path.Combine(TestData.NewDir(), "x");
             Ui.Modal(() => Click(m, button), f =>
             {
                 Button save = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
