@@ -203,6 +203,9 @@ namespace Jalvelor.Tests
                 Click(f, "btn2X2");
                 foreach (int n in new[] { 1, 3, 0, 0 }) ClickCell(t, n);
                 Assert.Equal(new[] { 1, 3 }, t.SelectedIndex);
+                // The dialog opens in an empty folder: Mono's dialog deadlocks on a click while it
+                // makes thumbnails of the images in the folder it shows.
+                ((SaveFileDialog)typeof(SingleDicomForm).GetField("saveFileDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).FileName = Path.Combine(TestData.NewDir(), "x");
                 Click(f, "btnSaveAll");
             }, m =>
             {
