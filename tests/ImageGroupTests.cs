@@ -44,20 +44,6 @@ namespace Jalvelor.Tests
             return new[] { "PCI1", "PCI2", "PCI3", "PCI4" }.Select(n => Box(c, n).Image).ToArray();
         }
 
-        /// <summary>
-        /// Right-clicks the box (Mono opens the menu on WM_CONTEXTMENU, which sets its SourceControl;
-        /// ContextMenuStrip.Show(box, point) does not) and clicks the item.
-        /// </summary>
-        static void Menu(PictureBox box, string item)
-        {
-            var m = Message.Create(box.Handle, 0x7B, box.Handle, new IntPtr(-1));
-            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { m });
-            var menu = box.ContextMenuStrip;
-            Assert.Same(box, menu.SourceControl);
-            menu.Items.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
-            menu.Close();
-        }
-
         static void Click(Control c)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
@@ -71,13 +57,13 @@ namespace Jalvelor.Tests
             {
                 Assert.Equal("2026-12-14", c.Controls.Find("Name1", true)[0].Text);
                 Assert.Equal(imgs.Take(4), Shown(c));
-                Menu(Box(c, "PCI1"), "左移");
-                Menu(Box(c, "PCI4"), "右移");
+                Ui.Menu(Box(c, "PCI1"), "左移");
+                Ui.Menu(Box(c, "PCI4"), "右移");
                 Assert.Equal(imgs.Take(4), Shown(c));
-                Menu(Box(c, "PCI3"), "左移");
-                Menu(Box(c, "PCI1"), "右移");
+                Ui.Menu(Box(c, "PCI3"), "左移");
+                Ui.Menu(Box(c, "PCI1"), "右移");
                 Assert.Equal(new[] { imgs[2], imgs[0], imgs[1], imgs[3] }, Shown(c));
-                Menu(Box(c, "PCI2"), "删除");
+                Ui.Menu(Box(c, "PCI2"), "删除");
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
                 Assert.Null(Box(c, "PCI4").ContextMenuStrip);
             });
@@ -93,13 +79,13 @@ namespace Jalvelor.Tests
                 var s = (Seleimage)c;
                 foreach (var img in imgs.Take(5)) s.Addimage(img);
                 Assert.Equal(imgs.Take(4), s.Getimage());
-                Menu(Box(c, "PCI1"), "上移");
-                Menu(Box(c, "PCI4"), "下移");
+                Ui.Menu(Box(c, "PCI1"), "上移");
+                Ui.Menu(Box(c, "PCI4"), "下移");
                 Assert.Equal(imgs.Take(4), s.Getimage());
-                Menu(Box(c, "PCI3"), "上移");
-                Menu(Box(c, "PCI1"), "下移");
+                Ui.Menu(Box(c, "PCI3"), "上移");
+                Ui.Menu(Box(c, "PCI1"), "下移");
                 Assert.Equal(new[] { imgs[2], imgs[0], imgs[1], imgs[3] }, s.Getimage());
-                Menu(Box(c, "PCI2"), "删除");
+                Ui.Menu(Box(c, "PCI2"), "删除");
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
                 s.Addimage(imgs[5]);
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], imgs[5] }, s.Getimage());
@@ -128,7 +114,7 @@ namespace Jalvelor.Tests
                 Assert.Equal(new Size(30, 30), boxes[2].Image.Size);
                 Assert.Equal(new[] { wide, tall, boxes[2].Image }, p.Getimage());
 
-                Menu(boxes[1], "删除");
+                Ui.Menu(boxes[1], "删除");
                 boxes = panel.Controls.OfType<PictureBox>().ToList();
                 Assert.Equal(new[] { wide, boxes[1].Image }, p.Getimage());
                 Assert.Equal(boxes[0].Bottom + 3, boxes[1].Top);

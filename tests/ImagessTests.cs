@@ -160,21 +160,11 @@ namespace Jalvelor.Tests
             {
                 Ui.Run(() =>
                 {
-                    Action<int, string> menu = (box, text) =>
-                    {
-                        // A right click sends WM_CONTEXTMENU, which opens the menu for this box.
-                        PictureBox pb = Boxes(f)[box];
-                        Point at = pb.PointToScreen(new Point(2, 2));
-                        var m = Message.Create(pb.Handle, 0x007B, pb.Handle, (IntPtr)((at.Y << 16) | at.X));
-                        typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pb, new object[] { m });
-                        pb.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
-                        pb.ContextMenuStrip.Close();
-                    };
-                    menu(0, "下移");
+                    Ui.Menu(Boxes(f)[0], "下移");
                     Assert.Equal(new[] { 11, 10, 12 }, Widths(f, 0));
-                    menu(2, "上移");
+                    Ui.Menu(Boxes(f)[2], "上移");
                     Assert.Equal(new[] { 11, 12, 10 }, Widths(f, 0));
-                    menu(1, "删除");
+                    Ui.Menu(Boxes(f)[1], "删除");
                     Assert.Equal(new[] { 11, 10 }, Widths(f, 0));
                 });
                 var opened = new List<Form>();

@@ -65,6 +65,20 @@ namespace Jalvelor.Tests
             return seen;
         }
 
+        /// <summary>
+        /// Right-clicks the box (Mono opens the menu on WM_CONTEXTMENU, which sets its SourceControl;
+        /// ContextMenuStrip.Show(box, point) does not) and clicks the item. Call it on the UI thread.
+        /// </summary>
+        public static void Menu(PictureBox box, string item)
+        {
+            var m = Message.Create(box.Handle, 0x7B, box.Handle, new IntPtr(-1));
+            typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { m });
+            var menu = box.ContextMenuStrip;
+            Assert.Same(box, menu.SourceControl);
+            menu.Items.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+            menu.Close();
+        }
+
         /// <summary>Mono's message box draws its text itself and keeps it in a private field.</summary>
         private static string MessageText(Form f)
         {
