@@ -201,7 +201,7 @@ namespace com.soltalin.medical.jalvelor
         public void onNormalClick(EventArgs e)
         {
             _table.UnSelectAll();
-            IsSelected = true;
+            IsSelected = HasSeries;
             _table.TriggerClick(e);
         }
 

@@ -200,6 +200,9 @@ namespace Jalvelor.Tests
                     Assert.Equal(1, idx);
                     Assert.Same(b, t.GetSelectControl());
                     Assert.NotEqual(a.BackColor, b.BackColor);
+                    // a cell past the end takes the focus away and holds none
+                    Raise(Find<PictureBox>(d), "OnClick");
+                    Assert.Null(t.GetSelectControl());
                     t.SingleSelect(0);
                     Assert.Equal(new[] { true, false }, new[] { a.IsSelected, b.IsSelected });
                     t.UnSelectAll();
