@@ -59,6 +59,9 @@ namespace com.soltalin.medical.jalvelor
 
         void btnQuery_Click(object sender, EventArgs e)
         {
+            picTable.UnSelectAll();
+            picTable.Index = 0;
+            picTable.SelectedIndex = new List<int>();
             picTable.List = new DbHelper().getDicomListByAccno(txtAccno.Text);
         }
 

@@ -62,6 +62,16 @@ namespace Jalvelor.Tests
                 Click(m, "btn1X2");
                 Assert.Equal(new[] { 32, 16 }, Cells(m).Select(c => All(c).OfType<PictureBox>().Single().Image.Width));
                 Assert.Same(m, Table(m).mainfile);
+                // A new query starts on its first page, with no focus and no checks.
+                Click(m, "btn1X1");
+                Table(m).SingleSelect(0);
+                Raise(m, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
+                Click(m, "btnSelectAll");
+                Assert.Equal(new[] { 1 }, Table(m).SelectedIndex);
+                Query(m, "g16.dcm");
+                Assert.Equal(0, Cells(m)[0].Index);
+                Assert.Null(Table(m).GetSelectControl());
+                Assert.Empty(Table(m).SelectedIndex);
             }), "grey.dcm", "rgb.dcm");
         }
 
