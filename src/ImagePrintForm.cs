@@ -91,6 +91,7 @@ namespace com.soltalin.medical.jalvelor
             Bitmap bm = new Bitmap(panel4.Width, panel4.Height);
             int width03, heitht03;
             panel4.DrawToBitmap(bm, new Rectangle(0, 0, panel4.Width, panel4.Height));
+            DrawChildControls(panel4, bm, Point.Empty);
             // Scales the strip to the paper width. For example, an 827-wide sheet and a 660-wide
             // panel give s = 1.253, so 53 px high becomes 66.
             double s = ((double)paperWidth) / panel4.Width;
@@ -102,6 +103,7 @@ namespace com.soltalin.medical.jalvelor
 
             Bitmap bm2 = new Bitmap(panel2.Width, panel2.Height);
             panel2.DrawToBitmap(bm2, new Rectangle(0, 0, panel2.Width, panel2.Height));
+            DrawChildControls(panel2, bm2, Point.Empty);
             double s2 = ((double)paperWidth) / panel2.Width;
             int width04 = paperWidth - 30;
             int heitht04 = (int)(panel2.Height * s2);
@@ -137,6 +139,7 @@ namespace com.soltalin.medical.jalvelor
 
             bmpGraph.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             bmpGraph.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+            bmpGraph.Dispose();
 
 
             // Scales the grid to the smaller of two ratios: the page height left under both header
@@ -148,6 +151,21 @@ namespace com.soltalin.medical.jalvelor
             e.Graphics.DrawImage(bmp, -82, heitht04 + heitht03 - 10, width05, heitht05);
 
             pictureBoxTable1.tableLayoutPanel1.Dock = DockStyle.Fill;
+        }
+
+        /// <summary>
+        /// 把子控件（及其子控件）画到截图中各自的位置：Mono的DrawToBitmap只画控件本身
+        /// </summary>
+        private static void DrawChildControls(Control parent, Bitmap bm, Point origin)
+        {
+            for (int i = parent.Controls.Count - 1; i >= 0; i--)
+            {
+                Control c = parent.Controls[i];
+                if (!c.Visible) continue;
+                Rectangle r = new Rectangle(origin.X + c.Left, origin.Y + c.Top, c.Width, c.Height);
+                c.DrawToBitmap(bm, r);
+                DrawChildControls(c, bm, r.Location);
+            }
         }
 
         /// <summary>

@@ -197,9 +197,9 @@ namespace Jalvelor.Tests
 
         /// <summary>
         /// Waits (bounded) for the PDF cups-pdf writes, checks it holds the three pictures
-        /// PrintPage draws (title strip, fields, image grid), and deletes it.
+        /// PrintPage draws (title strip, fields, image grid), deletes it and returns the two strips.
         /// </summary>
-        private static void AssertPrinted(DateTime since)
+        private static Bitmap[] AssertPrinted(DateTime since)
         {
             FileInfo pdf = null;
             long last = -1;
@@ -213,8 +213,17 @@ namespace Jalvelor.Tests
             var run = Process.Start(new ProcessStartInfo("pdfimages", "-list \"" + pdf.FullName + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
             string list = run.StandardOutput.ReadToEnd();
             run.WaitForExit();
+            string dir = TestData.NewDir();
+            Process.Start(new ProcessStartInfo("pdfimages", "-l 1 -png \"" + pdf.FullName + "\" \"" + Path.Combine(dir, "x") + "\"") { UseShellExecute = false }).WaitForExit();
             pdf.Delete();
             Assert.Equal(3, list.Split('\n').Count(l => l.TrimStart().StartsWith("1 ")));
+            return new[] { new Bitmap(Path.Combine(dir, "x-000.png")), new Bitmap(Path.Combine(dir, "x-001.png")) };
+        }
+
+        private static bool Inked(Bitmap strip, Rectangle r, Func<Color, bool> ink)
+        {
+            r.Intersect(new Rectangle(Point.Empty, strip.Size));
+            return Enumerable.Range(r.Left, r.Width).Any(x => Enumerable.Range(r.Top, r.Height).Any(y => ink(strip.GetPixel(x, y))));
         }
 
         [Fact]
@@ -230,8 +239,21 @@ namespace Jalvelor.Tests
         public void QuickPrintWritesAPdfWithoutAsking()
         {
             DateTime since = DateTime.UtcNow.AddSeconds(-1);
-            Assert.Empty(WithForm(6, (f, t) => Click(f, "QuickPrint")));
-            AssertPrinted(since);
+            Rectangle title = Rectangle.Empty, name = Rectangle.Empty, caption = Rectangle.Empty;
+            Assert.Empty(WithForm(6, (f, t) =>
+            {
+                Field<TextBox>(f, "nametxt").Text = "张三";
+                // Where the title, the name and a caption lie in their strips.
+                title = Field<Label>(f, "label9").Bounds;
+                title.Offset(Field<Panel>(f, "panel3").Location);
+                name = Field<TextBox>(f, "nametxt").Bounds;
+                caption = Field<Label>(f, "sexlbl").Bounds;
+                Click(f, "QuickPrint");
+            }));
+            Bitmap[] strips = AssertPrinted(since);
+            // The strips carry their child controls: white title on dark blue, dark text.
+            Assert.True(Inked(strips[0], title, c => c.GetBrightness() > 0.9) && Inked(strips[0], title, c => c.R < 50 && c.B > 100));
+            Assert.True(Inked(strips[1], name, c => c.GetBrightness() < 0.3) && Inked(strips[1], caption, c => c.GetBrightness() < 0.3));
         }
 
         [Fact]
