@@ -9,9 +9,9 @@ if ! dpkg -s $packages >/dev/null 2>&1; then
   apt-get install -y --no-install-recommends $packages
 fi
 
-# MariaDB: root with the password of DbHelper's connection string, database demo and its tables.
+# MariaDB: root with the password of the connection string in FileConfig.xml, database demo and its tables.
 service mariadb start || service mariadb restart
-password=$(sed -n 's/.*password=\([^;]*\);.*/\1/p' src/DbHelper.cs)
+password=$(sed 's/&lt;/</g; s/&gt;/>/g; s/&amp;/\&/g' src/FileConfig.xml | sed -n 's/.*password=\([^;]*\);.*/\1/p')
 mysql -uroot -p"$password" -h127.0.0.1 -e "SELECT 1" >/dev/null 2>&1 ||
   mysql -uroot -e "ALTER USER root@localhost IDENTIFIED VIA mysql_native_password USING PASSWORD('$password') OR unix_socket; FLUSH PRIVILEGES;"
 mysql -uroot -p"$password" -e "CREATE DATABASE IF NOT EXISTS demo DEFAULT CHARSET utf8mb4"

@@ -4,6 +4,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.IO;
+using System.Security.Cryptography;
 using System.Windows.Forms;
 
 namespace com.soltalin.medical.jalvelor
@@ -15,7 +16,8 @@ namespace com.soltalin.medical.jalvelor
 
         public DbHelper()
         {
-            connStr = "server=localhost;port=3306;user=root;password=<password>; database=demo;";
+            FileConfig.Load();
+            connStr = FileConfig.Instance.ConnStr;
         }
         
 
@@ -107,14 +109,14 @@ namespace com.soltalin.medical.jalvelor
         public bool Adduser(String idtext, String name, String rank, String pw)//进Form 3，添加用户
         {
 
-            Int16 id = Convert.ToInt16(idtext);
-            Int32 id2 = id;//转为MySql类型
+            if (!Int32.TryParse(idtext, out Int32 id2))//转为MySql类型
+                return false;
             const String sql = "insert into users values (@id,@name,@rank,@pw)";
             var cmd = new MySqlCommand(sql);
             cmd.Parameters.AddWithValue("@id", id2);
             cmd.Parameters.AddWithValue("@rank", rank);
             cmd.Parameters.AddWithValue("@name", name);
-            cmd.Parameters.AddWithValue("@pw", pw);
+            cmd.Parameters.AddWithValue("@pw", HashPassword(pw));
             var ds = new DataSet();
             try
             {
@@ -152,10 +154,10 @@ namespace com.soltalin.medical.jalvelor
         }
         public bool Login( String user , String pw )//用户Login
         {
-            const string sql = "SELECT rank FROM users where name= @name  and password = @pw limit 1";
+            // The password is checked against each stored hash of that name.
+            const string sql = "SELECT password FROM users where name= @name";
             var cmd = new MySqlCommand(sql);
             cmd.Parameters.AddWithValue("@name", user);
-            cmd.Parameters.AddWithValue("@pw", pw);
             var ds = new DataSet();
             try
             {
@@ -163,11 +165,12 @@ namespace com.soltalin.medical.jalvelor
                 var sda = new MySqlDataAdapter(cmd);
                 sda.Fill(ds);
                 DataTable dt = ds.Tables[0];
-                if (dt.Rows.Count > 0) 
-
+                foreach (DataRow dr in dt.Rows)
                 {
-                    
-                    return true;
+                    if (CheckPassword(pw, dr["password"] as string))
+                    {
+                        return true;
+                    }
                 }
             }
             catch (Exception exception)
@@ -176,6 +179,44 @@ namespace com.soltalin.medical.jalvelor
             }
 
             return false;
+        }
+        /// <summary>
+        /// 密码加盐散列（PBKDF2-SHA256）：16字节盐和32字节散列，Base64共64个字符
+        /// </summary>
+        private static string HashPassword(string pw)
+        {
+            byte[] salt = new byte[16];
+            using (var rng = new RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(salt);
+            }
+            using (var kdf = new Rfc2898DeriveBytes(pw, salt, 100000, HashAlgorithmName.SHA256))
+            {
+                return Convert.ToBase64String(salt.Concat(kdf.GetBytes(32)).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// 校验密码；加盐散列之前写入的行保存的是密码原文，按原文比较
+        /// </summary>
+        private static bool CheckPassword(string pw, string stored)
+        {
+            byte[] bytes = null;
+            try
+            {
+                bytes = Convert.FromBase64String(stored ?? "");
+            }
+            catch (FormatException)
+            {
+            }
+            if (bytes == null || bytes.Length != 48)
+            {
+                return pw == stored;
+            }
+            using (var kdf = new Rfc2898DeriveBytes(pw ?? "", bytes.Take(16).ToArray(), 100000, HashAlgorithmName.SHA256))
+            {
+                return kdf.GetBytes(32).SequenceEqual(bytes.Skip(16));
+            }
         }
         public int Class_id(string name, out string msg ) //项目Form 3.1 inputdialog查重复能找到类
         {

@@ -35,6 +35,10 @@ namespace com.soltalin.medical.jalvelor
         /// PACS的AE
         /// </summary>
         public string PacsAE { get; set; } = "PACS";
+        /// <summary>
+        /// 数据库连接字符串
+        /// </summary>
+        public string ConnStr { get; set; }
 
         public static void Load()
         {

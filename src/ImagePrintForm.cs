@@ -86,8 +86,8 @@ namespace com.soltalin.medical.jalvelor
         /// </summary>
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            int paperWidth = pageSetupDialog1.PrinterSettings.DefaultPageSettings.PaperSize.Width;
-            int paperHeight = pageSetupDialog1.PrinterSettings.DefaultPageSettings.PaperSize.Height;
+            int paperWidth = e.PageBounds.Width;
+            int paperHeight = e.PageBounds.Height;
             Bitmap bm = new Bitmap(panel4.Width, panel4.Height);
             int width03, heitht03;
             panel4.DrawToBitmap(bm, new Rectangle(0, 0, panel4.Width, panel4.Height));
@@ -100,6 +100,7 @@ namespace com.soltalin.medical.jalvelor
             // OriginAtMargins is set in the constructors, so these coordinates are relative to the
             // margin. The negative offsets pull the drawing out toward the paper edge.
             e.Graphics.DrawImage(bm, -80, -45, width03, heitht03);
+            bm.Dispose();
 
             Bitmap bm2 = new Bitmap(panel2.Width, panel2.Height);
             panel2.DrawToBitmap(bm2, new Rectangle(0, 0, panel2.Width, panel2.Height));
@@ -109,6 +110,7 @@ namespace com.soltalin.medical.jalvelor
             int heitht04 = (int)(panel2.Height * s2);
             // Placed directly under the title strip by adding its scaled height.
             e.Graphics.DrawImage(bm2, -80, -20 + heitht03, width04, heitht04);
+            bm2.Dispose();
 
 
 
@@ -118,8 +120,10 @@ namespace com.soltalin.medical.jalvelor
             int len = Math.Max(printcol, printrow);
 
 
-            // Needs at least one image in Imgs. The first image's size sets the cell size for the
-            // whole printed grid.
+            // With no image in Imgs the sheet has the two strips alone. Otherwise the first
+            // image's size sets the cell size for the whole printed grid.
+            if (pictureBoxTable1.Imgs.Count == 0)
+                return;
             int pictureBoxWidth = (int)((pictureBoxTable1.Imgs[0].Width - 10) * 0.93);//获取图片宽度
             int pictureBoxHeight = pictureBoxTable1.Imgs[0].Height - 10;//（此处手动调节，自己需要的高度，大约即可）,pictureBoxTable1.Imgs[0].Height为图片高度；
 
@@ -149,6 +153,7 @@ namespace com.soltalin.medical.jalvelor
             int width05 = (int)(bmp.Width * x) - 30;
             int heitht05 = (int)(bmp.Height * x);
             e.Graphics.DrawImage(bmp, -82, heitht04 + heitht03 - 10, width05, heitht05);
+            bmp.Dispose();
 
             pictureBoxTable1.tableLayoutPanel1.Dock = DockStyle.Fill;
         }
@@ -353,11 +358,11 @@ namespace com.soltalin.medical.jalvelor
             // the maintenance button or the drop-down handlers.
             StreamReader sr = File.OpenText(surgerynamefilepath);
             string line = "";
-            string[] ss = new string[500];
+            List<string> ss = new List<string>();
             int count = 0;
             while ((line = sr.ReadLine()) != null)
             {
-                ss[count] = line;
+                ss.Add(line);
                 surgerynamecombo.Items.Add(line.ToString());
                 count++;
             }
@@ -368,11 +373,11 @@ namespace com.soltalin.medical.jalvelor
             wardcombo.Items.Clear();
             StreamReader sr = File.OpenText(wardnamefilepath);
             string line = "";
-            string[] ss = new string[500];
+            List<string> ss = new List<string>();
             int count = 0;
             while ((line = sr.ReadLine()) != null)
             {
-                ss[count] = line;
+                ss.Add(line);
                 wardcombo.Items.Add(line.ToString());
                 count++;
             }

@@ -169,9 +169,9 @@ namespace com.soltalin.medical.jalvelor
                 }
                 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("读取ImageProcess.xml失败：" + ex.Message);
             }
             flag = true;
 
@@ -222,25 +222,22 @@ namespace com.soltalin.medical.jalvelor
             // Each tab is matched back to its Lesion/Operation node by its title.
             for (int k = 1; k < tabControl1.TabCount; k++)
             {
-                // Titles are "LESION-OPERATION" in upper case. A name that itself contains '-'
-                // gives more than two parts; that tab is skipped and the tabs after it are still
-                // saved.
-                string[] ss = tabControl1.TabPages[k].Text.Split('-');
-                if (ss.Length != 2)
-                    continue;
-                string LesionName = ss[0];
-                string OperationName = ss[1];
+                // Titles are "LESION-OPERATION" in upper case. Either name may itself contain '-',
+                // so the title is matched against each lesion name followed by '-'.
+                string title = tabControl1.TabPages[k].Text;
                 XmlNodeList xxx = root.SelectNodes("Lesion");
                 foreach (XmlNode x in xxx)
                 {
-                    // Titles were upper-cased on load, so both sides are upper-cased to match the
-                    // stored names.
-                    if (LesionName.ToUpper() == ((XmlElement)x).GetAttribute("LesionName").ToUpper())
+                    // Titles were upper-cased on load, so the stored names are upper-cased to
+                    // match.
+                    string LesionName = ((XmlElement)x).GetAttribute("LesionName").ToUpper();
+                    if (title.StartsWith(LesionName + "-", StringComparison.Ordinal))
                     {
+                        string OperationName = title.Substring(LesionName.Length + 1);
                         XmlNodeList xxxx = x.SelectNodes("Operation");
                         foreach (XmlNode xx in xxxx)
                         {
-                            if (OperationName.ToUpper() == ((XmlElement)xx).GetAttribute("OperationName").ToUpper())
+                            if (OperationName == ((XmlElement)xx).GetAttribute("OperationName").ToUpper())
                             {
                                 // RemoveAll also drops attributes, so OperationName has to be set
                                 // again. It is written back in the upper-case form taken from the

@@ -31,10 +31,21 @@ namespace Jalvelor.Tests
         {
             var db = new DbHelper();
             string name = NewName();
-            string id = Scalar("select coalesce(max(id),0)+1 from users").ToString();
+            // An id above the Int16 range is a valid INT id; a non-numeric one is refused.
+            string id = Scalar("select greatest(coalesce(max(id),0)+1,40000) from users").ToString();
+            Assert.False(db.Adduser("abc", name, "医生", "pw1"));
             Assert.True(db.Adduser(id, name, "医生", "pw1"));
             Assert.True(db.Login(name, "pw1"));
             Assert.False(db.Login(name, "pw2"));
+            // The password is stored hashed, and the stored text is no password itself.
+            string stored = (string)Scalar("select password from users where name=@acc", name);
+            Assert.DoesNotContain("pw1", stored);
+            Assert.False(db.Login(name, stored));
+            // A row written before hashing, with its password as text, still logs in.
+            string old = NewName();
+            Scalar("insert into users values (" + Scalar("select max(id)+1 from users") + ",@acc,'医生','pw3')", old);
+            Assert.True(db.Login(old, "pw3"));
+            Assert.False(db.Login(old, "pw1"));
         }
 
         [Fact]

@@ -199,7 +199,7 @@ namespace Jalvelor.Tests
         /// Waits (bounded) for the PDF cups-pdf writes, checks it holds the three pictures
         /// PrintPage draws (title strip, fields, image grid), deletes it and returns the two strips.
         /// </summary>
-        private static Bitmap[] AssertPrinted(DateTime since)
+        private static Bitmap[] AssertPrinted(DateTime since, int pictures = 3)
         {
             FileInfo pdf = null;
             long last = -1;
@@ -216,7 +216,7 @@ namespace Jalvelor.Tests
             string dir = TestData.NewDir();
             Process.Start(new ProcessStartInfo("pdfimages", "-l 1 -png \"" + pdf.FullName + "\" \"" + Path.Combine(dir, "x") + "\"") { UseShellExecute = false }).WaitForExit();
             pdf.Delete();
-            Assert.Equal(3, list.Split('\n').Count(l => l.TrimStart().StartsWith("1 ")));
+            Assert.Equal(pictures, list.Split('\n').Count(l => l.TrimStart().StartsWith("1 ")));
             return new[] { new Bitmap(Path.Combine(dir, "x-000.png")), new Bitmap(Path.Combine(dir, "x-001.png")) };
         }
 
@@ -254,6 +254,14 @@ namespace Jalvelor.Tests
             // The strips carry their child controls: white title on dark blue, dark text.
             Assert.True(Inked(strips[0], title, c => c.GetBrightness() > 0.9) && Inked(strips[0], title, c => c.R < 50 && c.B > 100));
             Assert.True(Inked(strips[1], name, c => c.GetBrightness() < 0.3) && Inked(strips[1], caption, c => c.GetBrightness() < 0.3));
+        }
+
+        [Fact]
+        public void QuickPrintWithNoImagesPrintsTheStripsAlone()
+        {
+            DateTime since = DateTime.UtcNow.AddSeconds(-1);
+            Assert.Empty(WithForm(0, (f, t) => Click(f, "QuickPrint")));
+            AssertPrinted(since, 2);
         }
 
         [Fact]

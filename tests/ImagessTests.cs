@@ -188,9 +188,10 @@ namespace Jalvelor.Tests
         }
 
         [Fact]
-        public void ATabTitleWithAnExtraDashDoesNotStopLaterTabsBeingSaved()
+        public void ATabWhoseNameHoldsADashIsSavedAndSoAreTheTabsAfterIt()
         {
             XmlDocument xd = Save(Folder("LAD-PCI", "L-1-PCI", "RCA-PTCA"));
+            Assert.StartsWith("Image\\L-1_PCI_", Assert.Single(Files(xd, "body/Lesion[@LesionName='L-1']/Operation")));
             Assert.StartsWith("Image\\RCA_PTCA_", Assert.Single(Files(xd, "body/Lesion[@LesionName='RCA']/Operation")));
         }
 
