@@ -154,6 +154,9 @@ namespace com.soltalin.medical.jalvelor
                     PCI1.Image = imagetem;
                 }
             }
+            // The last image moved into the empty box after it slides back, and the menus follow
+            // the images.
+            PICImagereset();
         }
 
         //<summary>
@@ -211,7 +214,7 @@ namespace com.soltalin.medical.jalvelor
             // enlarged view is modal.
             var p = sender as PictureBox;
             if (p.Image != null)
-            { ImageForm t = new ImageForm(p.Image); t.ShowDialog();  }
+            { ImageForm t = new ImageForm(p.Image); t.ShowDialog(); t.Dispose(); }
         }
 
         protected override void Dispose(bool disposing)

@@ -160,6 +160,9 @@ namespace com.soltalin.medical.jalvelor
                     PCI1.Image = ths;
                 }
             }
+            // The last image moved into the empty box below it goes back up, and the menus follow
+            // the images.
+            PICImagereset();
         }
 
         //重新安放图片，用于删除选项
@@ -220,6 +223,7 @@ namespace com.soltalin.medical.jalvelor
             {
                 ImageForm ddd = new ImageForm(tem.Image);
                 ddd.ShowDialog();
+                ddd.Dispose();
             }
 
         }

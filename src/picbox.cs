@@ -39,7 +39,8 @@ namespace com.soltalin.medical.jalvelor
             a.Width = panel1.Width;
             a.Height = Convert.ToInt32((panel1.Width*ratio));
             a.Image = image;
-            a.Location = T;
+            // T is a place in the whole column; the panel places a box relative to its scrolled view.
+            a.Location = new Point(T.X + panel1.AutoScrollPosition.X, T.Y + panel1.AutoScrollPosition.Y);
             a.ContextMenuStrip = this.PCIset;
             a.SizeMode = PictureBoxSizeMode.Zoom;
             a.Click += PCI1_Click;
@@ -56,7 +57,8 @@ namespace com.soltalin.medical.jalvelor
             PictureBox a = new PictureBox();
             
             a.Load(b);
-            a.Location = T;
+            // T is a place in the whole column; the panel places a box relative to its scrolled view.
+            a.Location = new Point(T.X + panel1.AutoScrollPosition.X, T.Y + panel1.AutoScrollPosition.Y);
             a.ContextMenuStrip = this.PCIset;
             a.SizeMode = PictureBoxSizeMode.Zoom;
             a.Click += PCI1_Click;
@@ -71,14 +73,15 @@ namespace com.soltalin.medical.jalvelor
             {
                 ImageForm f = new ImageForm(im.Image);
                f.ShowDialog();
+               f.Dispose();
             }
         }
         /// <summary>
-        /// Rebuilds the column from the given list. Every box uses the ratio last stored by
-        /// Addimage(Image), which starts at 1.1, not each image's own proportions.
+        /// Rebuilds the column from the given list. Each box takes its own image's proportions.
         /// </summary>
         public void Reset2(List<Image> images)
         {
+            for (int i = this.panel1.Controls.Count - 1; i >= 0; i--) this.panel1.Controls[i].Dispose();
             this.panel1.Controls.Clear();
             // This local T hides the field. It is copied back at the end so later Addimage calls
             // continue below the last box.
@@ -88,6 +91,7 @@ namespace com.soltalin.medical.jalvelor
                 T.Y += spacing;
                 PictureBox a = new PictureBox();
                 a.Image = image;
+                ratio = (double)image.Height / image.Width;
                 a.Width = panel1.Width;
                 a.Height = Convert.ToInt32((panel1.Width*ratio));
                 a.Location = T;
@@ -118,12 +122,14 @@ namespace com.soltalin.medical.jalvelor
             System.Drawing.Point T = new System.Drawing.Point(0, 0);
             // Cleared only after the images are collected, because the loop above enumerates these
             // same controls.
+            for (int i = this.panel1.Controls.Count - 1; i >= 0; i--) this.panel1.Controls[i].Dispose();
             this.panel1.Controls.Clear();
             foreach (Image image in images)
             {
                 T.Y += spacing;
                 PictureBox a = new PictureBox();
                 a.Image = image;
+                ratio = (double)image.Height / image.Width;
                 a.Width = panel1.Width;
                 a.Height = Convert.ToInt32((panel1.Width*ratio));
                 a.Location = T;

@@ -55,6 +55,7 @@ namespace com.soltalin.medical.jalvelor
         }
         public void Reset()
         {
+            for (int i = panel5.Controls.Count - 1; i >= 0; i--) panel5.Controls[i].Dispose();
             panel5.Controls.Clear();
             if (isst == false)
             {
@@ -138,8 +139,9 @@ namespace com.soltalin.medical.jalvelor
                     PictureBox c = new PictureBox();
                     c.Load(b);
                     // A clone is kept so the list holds an image apart from c, which is disposed
-                    // on the next line.
+                    // with its loaded image on the next lines.
                     a.Add(c.Image.Clone() as Image);
+                    c.Image.Dispose();
                     c.Dispose();
                 }
             }
@@ -157,6 +159,7 @@ namespace com.soltalin.medical.jalvelor
             {
                 ImageForm f = new ImageForm(im.Image);
                 f.ShowDialog();
+                f.Dispose();
             }
 
         }

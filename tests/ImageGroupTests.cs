@@ -66,6 +66,10 @@ namespace Jalvelor.Tests
                 Ui.Menu(Box(c, "PCI2"), "删除");
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
                 Assert.Null(Box(c, "PCI4").ContextMenuStrip);
+                // The last image moved right into the empty box stays where it is, with its menu.
+                Ui.Menu(Box(c, "PCI3"), "右移");
+                Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
+                Assert.Null(Box(c, "PCI4").ContextMenuStrip);
             });
             Assert.Contains("最多四张", Assert.Single(seen));
         }
@@ -86,6 +90,8 @@ namespace Jalvelor.Tests
                 Ui.Menu(Box(c, "PCI1"), "下移");
                 Assert.Equal(new[] { imgs[2], imgs[0], imgs[1], imgs[3] }, s.Getimage());
                 Ui.Menu(Box(c, "PCI2"), "删除");
+                Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
+                Ui.Menu(Box(c, "PCI3"), "下移");
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], null }, Shown(c));
                 s.Addimage(imgs[5]);
                 Assert.Equal(new[] { imgs[2], imgs[1], imgs[3], imgs[5] }, s.Getimage());
@@ -118,9 +124,14 @@ namespace Jalvelor.Tests
                 boxes = panel.Controls.OfType<PictureBox>().ToList();
                 Assert.Equal(new[] { wide, boxes[1].Image }, p.Getimage());
                 Assert.Equal(boxes[0].Bottom + 3, boxes[1].Top);
+                // Each box keeps its own image's proportions.
+                Assert.Equal(new[] { Convert.ToInt32(panel.Width * 0.5), panel.Width }, boxes.Select(x => x.Height));
 
                 p.Reset2(new List<Image> { tall, wide, tall });
                 Assert.Equal(new Image[] { tall, wide, tall }, p.Getimage());
+                Assert.Equal(new[] { panel.Width * 2, Convert.ToInt32(panel.Width * 0.5), panel.Width * 2 }, panel.Controls.OfType<PictureBox>().Select(x => x.Height));
+                // Added below the last box while the column is scrolled down.
+                ((Panel)panel).AutoScrollPosition = new Point(0, 100);
                 p.Addimage(wide);
                 boxes = panel.Controls.OfType<PictureBox>().ToList();
                 Assert.Equal(boxes[2].Bottom + 3, boxes[3].Top);
