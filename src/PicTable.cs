@@ -624,6 +624,7 @@ namespace com.soltalin.medical.jalvelor
 
             }
             //清除控件
+            for (int i = Controls.Count - 1; i >= 0; i--) Controls[i].Dispose();
             Controls.Clear();
             for (int row = 0; row < RowNumber; row++)
             {
@@ -824,7 +825,7 @@ namespace com.soltalin.medical.jalvelor
                 // fileName "scan" with CurIndex 4 gives "scan_005.jpg". The frame number is
                 // one-based and padded to three digits.
                 string name = fileName + "_" + string.Format("{0:D3}.jpg", item.CurIndex + 1);
-                img.Save(name);
+                img?.Save(name, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
         }
 
@@ -849,7 +850,7 @@ namespace com.soltalin.medical.jalvelor
                     AForge.Video.FFMPEG.VideoFileWriter writter = new AForge.Video.FFMPEG.VideoFileWriter();
                     // Frame 0 sets the video width and height.
                     Bitmap bmp = GetImgsAt(index, 0) as Bitmap;
-                    AForge.Video.FFMPEG.VideoCodec code = (AForge.Video.FFMPEG.VideoCodec)Enum.Parse(typeof(AForge.Video.FFMPEG.VideoCodec), "55555555");
+                    AForge.Video.FFMPEG.VideoCodec code = (AForge.Video.FFMPEG.VideoCodec)Enum.Parse(typeof(AForge.Video.FFMPEG.VideoCodec), "MPEG4");
 
                     writter.Open(fileName, bmp.Width, bmp.Height, Fps, code);
                     for (int i = 0; i < GetPicCoutAt(index); i++)

@@ -92,12 +92,12 @@ namespace com.soltalin.medical.jalvelor
         public void SetCells()
         {
             // One row per width-sized square that fits vertically: 150 wide by 208 high gives 1
-            // row, and 100 by 350 gives 3. The width must be non-zero, and there is always at
-            // least one row.
-            int rows = tableLayoutPanel1.Size.Height / tableLayoutPanel1.Size.Width;
+            // row, and 100 by 350 gives 3. A zero width (a minimised window) gives one row, and
+            // there is always at least one row.
+            int rows = tableLayoutPanel1.Size.Width == 0 ? 1 : tableLayoutPanel1.Size.Height / tableLayoutPanel1.Size.Width;
             rows = rows == 0 ? 1 : rows;
             tableLayoutPanel1.RowCount = rows;
-            Visible = false;
+            tableLayoutPanel1.Visible = false;
             //清除行信息
             tableLayoutPanel1.RowStyles.Clear();
             for (int i = 0; i < rows; i++)
@@ -106,6 +106,7 @@ namespace com.soltalin.medical.jalvelor
 
             }
             //清除控件
+            for (int i = tableLayoutPanel1.Controls.Count - 1; i >= 0; i--) tableLayoutPanel1.Controls[i].Dispose();
             tableLayoutPanel1.Controls.Clear();
 
             // Every row gets a PictureBoxListItem; UpdateTable and GetSelectIndex rely on this.
@@ -119,7 +120,7 @@ namespace com.soltalin.medical.jalvelor
             UpdateTable();
 
 
-            Visible = true;
+            tableLayoutPanel1.Visible = true;
         }
 
         public virtual void UpdateTable()
@@ -166,6 +167,8 @@ namespace com.soltalin.medical.jalvelor
         public PictureBoxList()
         {
             InitializeComponent();
+            // Rows exist from the start, so Item can be set before the first resize.
+            SetCells();
         }
 
         private void PictureBoxList_Load(object sender, EventArgs e)
@@ -211,14 +214,14 @@ namespace com.soltalin.medical.jalvelor
         {
             // Moves one page, capped at the last image: with 10 images, 3 rows and Index 8, Index
             // becomes 9, leaving one visible row.
-            Index = Index + tableLayoutPanel1.RowCount > GetCount() - 1 ? GetCount() - 1 : Index + tableLayoutPanel1.RowCount;
+            Index = Math.Max(0, Index + tableLayoutPanel1.RowCount > GetCount() - 1 ? GetCount() - 1 : Index + tableLayoutPanel1.RowCount);
             UpdateTable();
             UnSelectAll();
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            Index = Index + 1 > GetCount() - 1 ? GetCount() - 1 : Index + 1;
+            Index = Math.Max(0, Index + 1 > GetCount() - 1 ? GetCount() - 1 : Index + 1);
             UpdateTable();
             UnSelectAll();
         }

@@ -179,6 +179,31 @@ namespace Jalvelor.Tests
         }
 
         [Fact]
+        public void ListOnItsOwnShowsAnItemAndPagesNothingBeforeZero()
+        {
+            Ui.Run(() =>
+            {
+                using (var f = new Form())
+                {
+                    // Given its item before it is shown or sized, as a caller may.
+                    var list = new PictureBoxList { Item = new DicomListItem { FileName = TestData.File("grey.dcm") } };
+                    Assert.Equal("1/12", Field<Label>(Row(list, 0), "lblNum").Text);
+                    f.Controls.Add(list);
+                    f.Show();
+                    list.Item = null;
+                    Click(list, "btnPageDown");
+                    Click(list, "btnNext");
+                    Assert.Equal(0, list.Index);
+                    // With no width (a minimised window) the rows are still rebuilt, and the old ones freed.
+                    var row = Row(list, 0);
+                    list.Width = 0;
+                    list.Imgs = Images(3);
+                    Assert.True(row.IsDisposed);
+                }
+            });
+        }
+
+        [Fact]
         public void SelectAllAndNone()
         {
             WithForm(30, (f, t) =>

@@ -25,8 +25,7 @@ namespace AForge.Video.FFMPEG
 
     public class VideoFileWriter
     {
-        // ffmpeg encoder per VideoCodec value; Default lets ffmpeg choose by the file's extension,
-        // a value outside the enum gets mpeg4 (an .avi holds it).
+        // ffmpeg encoder per VideoCodec value; Default lets ffmpeg choose by the file's extension.
         private static readonly string[] Encoders = { "mpeg4", "wmv1", "wmv2", "msmpeg4v2", "msmpeg4", "h263p", "flv", "mpeg2video", "rawvideo" };
 
         private Process _ffmpeg;
@@ -36,10 +35,11 @@ namespace AForge.Video.FFMPEG
 
         public void Open(string fileName, int width, int height, int frameRate, VideoCodec codec)
         {
+            if (!Enum.IsDefined(typeof(VideoCodec), codec))
+                throw new ArgumentException("Invalid video codec");
             _width = width;
             _height = height;
-            string encoder = codec == VideoCodec.Default ? ""
-                : "-c:v " + ((int)codec >= 0 && (int)codec < Encoders.Length ? Encoders[(int)codec] : "mpeg4") + " ";
+            string encoder = codec == VideoCodec.Default ? "" : "-c:v " + Encoders[(int)codec] + " ";
             var info = new ProcessStartInfo("ffmpeg", string.Format(
                 "-y -loglevel error -f rawvideo -pix_fmt bgr24 -s {0}x{1} -r {2} -i - {3}\"{4}\"",
                 width, height, frameRate, encoder, fileName.Replace("\"", "\\\"")))
