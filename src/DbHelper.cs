@@ -190,9 +190,14 @@ namespace com.soltalin.medical.jalvelor
             {
                 rng.GetBytes(salt);
             }
+            return Convert.ToBase64String(salt.Concat(DeriveHash(pw, salt)).ToArray());
+        }
+
+        private static byte[] DeriveHash(string pw, byte[] salt)
+        {
             using (var kdf = new Rfc2898DeriveBytes(pw, salt, 100000, HashAlgorithmName.SHA256))
             {
-                return Convert.ToBase64String(salt.Concat(kdf.GetBytes(32)).ToArray());
+                return kdf.GetBytes(32);
             }
         }
 
@@ -213,10 +218,7 @@ namespace com.soltalin.medical.jalvelor
             {
                 return pw == stored;
             }
-            using (var kdf = new Rfc2898DeriveBytes(pw ?? "", bytes.Take(16).ToArray(), 100000, HashAlgorithmName.SHA256))
-            {
-                return kdf.GetBytes(32).SequenceEqual(bytes.Skip(16));
-            }
+            return DeriveHash(pw ?? "", bytes.Take(16).ToArray()).SequenceEqual(bytes.Skip(16));
         }
         public int Class_id(string name, out string msg ) //项目Form 3.1 inputdialog查重复能找到类
         {
