@@ -202,6 +202,7 @@ namespace com.soltalin.medical.jalvelor
                 // The cells read the tag list when they are refreshed.
                 picTable.UpdateData();
             }
+            frm.Dispose();
         }
 
         void btnPick_Click(object sender, EventArgs e)
