@@ -95,7 +95,7 @@ namespace com.soltalin.medical.jalvelor
             // Scales the strip to the paper width. For example, an 827-wide sheet and a 660-wide
             // panel give s = 1.253, so 53 px high becomes 66.
             double s = ((double)paperWidth) / panel4.Width;
-            width03 = (int)(paperWidth - 30);
+            width03 = paperWidth - 30;
             heitht03 = (int)(panel4.Height * s);
             // OriginAtMargins is set in the constructors, so these coordinates are relative to the
             // margin. The negative offsets pull the drawing out toward the paper edge.

@@ -58,7 +58,7 @@ namespace com.soltalin.medical.jalvelor
 
 
             // The dialog is kept in a field so button2_Click can read its images afterwards.
-            mainFile = new MainFile((List<string>)null, (List<string>)null, (List<List<Image>>)null);
+            mainFile = new MainFile(null, null, null);
             mainFile.ShowDialog();
 
             Images_Load(null, null);//刷新读取新文件 

@@ -850,7 +850,7 @@ namespace com.soltalin.medical.jalvelor
                     AForge.Video.FFMPEG.VideoFileWriter writter = new AForge.Video.FFMPEG.VideoFileWriter();
                     // Frame 0 sets the video width and height.
                     Bitmap bmp = GetImgsAt(index, 0) as Bitmap;
-                    AForge.Video.FFMPEG.VideoCodec code = (AForge.Video.FFMPEG.VideoCodec)Enum.Parse(typeof(AForge.Video.FFMPEG.VideoCodec), "MPEG4");
+                    AForge.Video.FFMPEG.VideoCodec code = AForge.Video.FFMPEG.VideoCodec.MPEG4;
 
                     writter.Open(fileName, bmp.Width, bmp.Height, Fps, code);
                     for (int i = 0; i < GetPicCoutAt(index); i++)
