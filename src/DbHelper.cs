@@ -241,8 +241,7 @@ namespace com.soltalin.medical.jalvelor
                     msg = "success";
                 }
                 DataRow dr = dt.Rows[0];
-                int message = (int)dr["id"];
-                return message; 
+                return (int)dr["id"];
             }
             catch (Exception exception)
             {   
@@ -271,8 +270,7 @@ namespace com.soltalin.medical.jalvelor
                     msg = "success";
                 }
                 DataRow dr = dt.Rows[0];
-                int message = (int)dr["id"];
-                return message;
+                return (int)dr["id"];
             }
             catch (Exception exception)
             {
@@ -434,8 +432,7 @@ namespace com.soltalin.medical.jalvelor
                 sda.Fill(ds);
                 DataTable dt = ds.Tables[0];
                 DataRow re = dt.Rows[0];
-                int ct = (int)re["max(id)"];
-                return ct;
+                return (int)re["max(id)"];
             }
             catch (Exception exception)
             {
@@ -458,8 +455,7 @@ namespace com.soltalin.medical.jalvelor
                 sda.Fill(ds);
                 DataTable dt = ds.Tables[0];
                 DataRow re = dt.Rows[0];
-                string ct = re["class"].ToString();
-                return ct;
+                return re["class"].ToString();
             }
             catch (Exception exception)
             {
@@ -481,8 +477,7 @@ namespace com.soltalin.medical.jalvelor
                 sda.Fill(ds);
                 DataTable dt = ds.Tables[0];
                 DataRow re = dt.Rows[0];
-                string ct = re["class"].ToString();
-                return ct;
+                return re["class"].ToString();
             }
             catch (Exception exception)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 
@@ -25,8 +24,6 @@ namespace com.soltalin.medical.jalvelor
 
 
         private PicItemControl picct;
-
-        private PrintDocument printDocument;
 
         private List<Image> _imgs;
         private DicomListItem _item;
@@ -54,9 +51,6 @@ namespace com.soltalin.medical.jalvelor
 
         private void Print_Click(object sender, EventArgs e)
         {
-            PrintDialog pdlg = new PrintDialog();
-            pdlg.Document = printDocument;
-
             // printDialog1 is bound to printDocument1, so the printer chosen in the dialog applies
             // to the print.
             if (this.printDialog1.ShowDialog() == DialogResult.OK)
@@ -210,7 +204,6 @@ namespace com.soltalin.medical.jalvelor
         public static Bitmap GetThumbnail(Bitmap b, int destHeight, int destWidth)
         {
             System.Drawing.Image imgSource = b;
-            System.Drawing.Imaging.ImageFormat thisFormat = imgSource.RawFormat;
             int sW = 0, sH = 0;
             // 按比例缩放
             int sWidth = imgSource.Width;
@@ -244,14 +237,6 @@ namespace com.soltalin.medical.jalvelor
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             g.DrawImage(imgSource, new Rectangle((destWidth - sW) / 2, (destHeight - sH) / 2, sW, sH), 0, 0, imgSource.Width, imgSource.Height, GraphicsUnit.Pixel);
             g.Dispose();
-
-            // 以下代码为保存图片时，设置压缩质量
-            EncoderParameters encoderParams = new EncoderParameters();
-            long[] quality = new long[1];
-            quality[0] = 100;
-
-            EncoderParameter encoderParam = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
-            encoderParams.Param[0] = encoderParam;
             // Disposes b, so the caller must not use b after this call.
             imgSource.Dispose();
             return outBmp;
@@ -358,13 +343,9 @@ namespace com.soltalin.medical.jalvelor
             // the maintenance button or the drop-down handlers.
             StreamReader sr = File.OpenText(surgerynamefilepath);
             string line = "";
-            List<string> ss = new List<string>();
-            int count = 0;
             while ((line = sr.ReadLine()) != null)
             {
-                ss.Add(line);
-                surgerynamecombo.Items.Add(line.ToString());
-                count++;
+                surgerynamecombo.Items.Add(line);
             }
             sr.Close();
         }
@@ -373,23 +354,18 @@ namespace com.soltalin.medical.jalvelor
             wardcombo.Items.Clear();
             StreamReader sr = File.OpenText(wardnamefilepath);
             string line = "";
-            List<string> ss = new List<string>();
-            int count = 0;
             while ((line = sr.ReadLine()) != null)
             {
-                ss.Add(line);
-                wardcombo.Items.Add(line.ToString());
-                count++;
+                wardcombo.Items.Add(line);
             }
             sr.Close();
         }
         private void xxwhbtn_Click(object sender, EventArgs e) //信息维护
         {
-            string nowCaddie = System.Windows.Forms.Application.StartupPath; ;
-            string nowCaddie2 = System.Windows.Forms.Application.StartupPath; ;
-            surgerynamefilepath = nowCaddie + @"\surgeryname.txt";
+            string startupPath = System.Windows.Forms.Application.StartupPath;
+            surgerynamefilepath = startupPath + @"\surgeryname.txt";
 
-            wardnamefilepath = nowCaddie2 + @"\wardname.txt";
+            wardnamefilepath = startupPath + @"\wardname.txt";
             // Creates an empty list file when none exists, so the loaders below can open it.
             if (!File.Exists(surgerynamefilepath))
             {
@@ -415,11 +391,10 @@ namespace com.soltalin.medical.jalvelor
         private void surgerynamecombo_DropDown(object sender, EventArgs e)
         {
 
-            string nowCaddie = System.Windows.Forms.Application.StartupPath; ;
-            string nowCaddie2 = System.Windows.Forms.Application.StartupPath; ;
-            surgerynamefilepath = nowCaddie + @"\surgeryname.txt";
+            string startupPath = System.Windows.Forms.Application.StartupPath;
+            surgerynamefilepath = startupPath + @"\surgeryname.txt";
 
-            wardnamefilepath = nowCaddie2 + @"\wardname.txt";
+            wardnamefilepath = startupPath + @"\wardname.txt";
             if (!File.Exists(surgerynamefilepath))
             {
                 FileStream fileStream = new FileStream(surgerynamefilepath, FileMode.Create, FileAccess.ReadWrite);
@@ -437,9 +412,9 @@ namespace com.soltalin.medical.jalvelor
 
         private void wardcombo_DropDown(object sender, EventArgs e) //科室加载
         {
-            string nowCaddie2 = System.Windows.Forms.Application.StartupPath; ;
+            string startupPath = System.Windows.Forms.Application.StartupPath;
 
-            wardnamefilepath = nowCaddie2 + @"\wardname.txt";
+            wardnamefilepath = startupPath + @"\wardname.txt";
 
 
             if (!File.Exists(wardnamefilepath))

@@ -92,7 +92,6 @@ namespace com.soltalin.medical.jalvelor
 
         private void Images_Load(object sender, EventArgs e)//添加图片
         {
-            List<List<Image>> acc = new List<List<Image>>();
             try
             {
                 // Tabs and both name lists are rebuilt from scratch, so reloading after the import

@@ -432,22 +432,6 @@ namespace com.soltalin.medical.jalvelor
                 _lastIndex = Index;
             }
 
-            int cols = 0;
-            // Every branch yields ColumnCount, so cells are numbered row-major across the grid.
-            if (RowCount == ColumnCount)
-            {
-                cols = RowCount;
-            }
-            else if (RowCount > ColumnCount)
-            {
-                cols = ColumnCount;
-            }
-            else
-            {
-                cols = ColumnCount;
-            }
-
-
             for (int row = 0; row < RowCount; row++)
             {
                 for (int col = 0; col < ColumnCount; col++)
@@ -460,7 +444,7 @@ namespace com.soltalin.medical.jalvelor
                     {
                         picItem.Tipadd(_Textt);
                         // With page start 12 and 3 columns, row 1 col 2 gets 12 + 3 + 2 = 17.
-                        picItem.Index = Index + cols * row + col;
+                        picItem.Index = Index + ColumnCount * row + col;
                         if (is_init)
                             picItem.InitData();
                         else
