@@ -83,17 +83,17 @@ namespace com.soltalin.medical.jalvelor
             int paperWidth = e.PageBounds.Width;
             int paperHeight = e.PageBounds.Height;
             Bitmap bm = new Bitmap(panel4.Width, panel4.Height);
-            int width03, heitht03;
+            int width03, height03;
             panel4.DrawToBitmap(bm, new Rectangle(0, 0, panel4.Width, panel4.Height));
             DrawChildControls(panel4, bm, Point.Empty);
             // Scales the strip to the paper width. For example, an 827-wide sheet and a 660-wide
             // panel give s = 1.253, so 53 px high becomes 66.
             double s = ((double)paperWidth) / panel4.Width;
             width03 = paperWidth - 30;
-            heitht03 = (int)(panel4.Height * s);
+            height03 = (int)(panel4.Height * s);
             // OriginAtMargins is set in the constructors, so these coordinates are relative to the
             // margin. The negative offsets pull the drawing out toward the paper edge.
-            e.Graphics.DrawImage(bm, -80, -45, width03, heitht03);
+            e.Graphics.DrawImage(bm, -80, -45, width03, height03);
             bm.Dispose();
 
             Bitmap bm2 = new Bitmap(panel2.Width, panel2.Height);
@@ -101,9 +101,9 @@ namespace com.soltalin.medical.jalvelor
             DrawChildControls(panel2, bm2, Point.Empty);
             double s2 = ((double)paperWidth) / panel2.Width;
             int width04 = paperWidth - 30;
-            int heitht04 = (int)(panel2.Height * s2);
+            int height04 = (int)(panel2.Height * s2);
             // Placed directly under the title strip by adding its scaled height.
-            e.Graphics.DrawImage(bm2, -80, -20 + heitht03, width04, heitht04);
+            e.Graphics.DrawImage(bm2, -80, -20 + height03, width04, height04);
             bm2.Dispose();
 
 
@@ -143,10 +143,10 @@ namespace com.soltalin.medical.jalvelor
             // Scales the grid to the smaller of two ratios: the page height left under both header
             // strips, and the paper width. For example, 827 paper width, 1169 height, 130 used by
             // headers and a 1600x1600 bitmap gives min(0.649, 0.517) = 0.517.
-            double x = Math.Min((paperHeight - heitht04 - heitht03) / (double)bmp.Height, paperWidth / (double)bmp.Width);
+            double x = Math.Min((paperHeight - height04 - height03) / (double)bmp.Height, paperWidth / (double)bmp.Width);
             int width05 = (int)(bmp.Width * x) - 30;
-            int heitht05 = (int)(bmp.Height * x);
-            e.Graphics.DrawImage(bmp, -82, heitht04 + heitht03 - 10, width05, heitht05);
+            int height05 = (int)(bmp.Height * x);
+            e.Graphics.DrawImage(bmp, -82, height04 + height03 - 10, width05, height05);
             bmp.Dispose();
 
             pictureBoxTable1.tableLayoutPanel1.Dock = DockStyle.Fill;

@@ -10,7 +10,7 @@ namespace com.soltalin.medical.jalvelor
 {
     public class Imagess : Form
     {
-        private List<string> acc = new List<string>(), sd = new List<string>();
+        private List<string> videos = new List<string>(), groupNames = new List<string>();
         private bool flag = false;//flase未读取过
 
         private Panel panel1;
@@ -40,7 +40,7 @@ namespace com.soltalin.medical.jalvelor
 
         private void button1_Click(object sender, EventArgs e)
         {
-            List<List<Image>> acc = new List<List<Image>>();
+            List<List<Image>> groupImages = new List<List<Image>>();
             foreach (TabPage i in tabControl1.TabPages)
             {
                 foreach (Control c in i.Controls)
@@ -48,7 +48,7 @@ namespace com.soltalin.medical.jalvelor
                     if (c is picbox2)
                     {
                         picbox2 p = c as picbox2;
-                        acc.Add(p.Getimage());
+                        groupImages.Add(p.Getimage());
                     }
 
                 }
@@ -68,17 +68,17 @@ namespace com.soltalin.medical.jalvelor
         {
             if (mainFile != null)
             {
-                List<List<Image>> acc = mainFile.GetImages();
+                List<List<Image>> groupImages = mainFile.GetImages();
                 int ss = 0;
                 tabControl1.TabPages.Clear();
-                foreach (List<Image> i in acc)
+                foreach (List<Image> i in groupImages)
                 {
                     picbox2 pb = new picbox2(i);
                     pb.Dock = DockStyle.Fill;
                     TabPage tp = new TabPage();
-                    // sd was filled in tab order by Images_Load. The dialog must return no more
-                    // lists than sd has entries, or the indexer throws.
-                    tp.Text = sd[ss].ToUpper();
+                    // groupNames was filled in tab order by Images_Load. The dialog must return no
+                    // more lists than groupNames has entries, or the indexer throws.
+                    tp.Text = groupNames[ss].ToUpper();
                     tp.Controls.Add(pb);
                     tabControl1.TabPages.Add(tp);
                     ss ++ ;
@@ -97,28 +97,28 @@ namespace com.soltalin.medical.jalvelor
                 // Tabs and both name lists are rebuilt from scratch, so reloading after the import
                 // dialog does not duplicate tabs.
                 tabControl1.TabPages.Clear();
-                this.acc.Clear();
-                sd.Clear();
+                videos.Clear();
+                groupNames.Clear();
                 XmlDocument xd = new XmlDocument();
                 // The path is relative, so it resolves against the process working directory.
                 xd.Load("ImageProcess.xml");
-                var nn = xd.SelectSingleNode("body");
-                var nnn = nn.SelectSingleNode("DSAVideo");
+                var root = xd.SelectSingleNode("body");
+                var dsaVideo = root.SelectSingleNode("DSAVideo");
 
-                foreach (XmlNode x in nnn.ChildNodes)           //视频
+                foreach (XmlNode x in dsaVideo.ChildNodes)           //视频
                 {
                     string imageFile = ((XmlElement)x).GetAttribute("ImageFile");
 
-                    this.acc.Add(imageFile);
+                    videos.Add(imageFile);
                 }
-                var qq = nn.SelectSingleNode("Coronary");
+                var coronary = root.SelectSingleNode("Coronary");
 
-                // The coronary tab is added first, so it is always tab 0 and sd[0]. The save
-                // handler depends on this.
-                sd.Add("冠脉造影-冠脉造影");
+                // The coronary tab is added first, so it is always tab 0 and groupNames[0]. The
+                // save handler depends on this.
+                groupNames.Add("冠脉造影-冠脉造影");
 
                 List<string> acc1 = new List<string>();
-                foreach (XmlNode x in qq.ChildNodes)
+                foreach (XmlNode x in coronary.ChildNodes)
                 {
                     string imageFile = ((XmlElement)x).GetAttribute("ImageFile");
                     acc1.Add(imageFile);
@@ -134,14 +134,14 @@ namespace com.soltalin.medical.jalvelor
                 flag = true;
 
 
-                var s = nn.SelectNodes("Lesion");
-                foreach (XmlNode q in s)
+                var lesions = root.SelectNodes("Lesion");
+                foreach (XmlNode q in lesions)
                 { 
                     var lesionName = ((XmlElement)q).GetAttribute("LesionName");
-                    var zz = q.SelectNodes("Operation");
+                    var operations = q.SelectNodes("Operation");
 
                     //患者影像信息
-                    foreach (XmlNode p in zz)
+                    foreach (XmlNode p in operations)
                     {
                         
                         var operationName = ((XmlElement)p).GetAttribute("OperationName");
@@ -152,8 +152,8 @@ namespace com.soltalin.medical.jalvelor
                             string imageFile = ((XmlElement)x).GetAttribute("ImageFile");
                             acc1.Add(imageFile);
                         }
-                        // sd gets one entry per tab, in the same order as the tabs.
-                        sd.Add(lesionName + "-" + operationName);
+                        // groupNames gets one entry per tab, in the same order as the tabs.
+                        groupNames.Add(lesionName + "-" + operationName);
 
                         pb = new picbox2(acc1);
                         pb.Dock = DockStyle.Fill;
@@ -190,10 +190,10 @@ namespace com.soltalin.medical.jalvelor
             XmlDocument xd = new XmlDocument();
             xd.Load("ImageProcess.xml");
             XmlNode root = xd.SelectSingleNode("body");
-            XmlNode root1 = root.SelectSingleNode("Coronary");
+            XmlNode coronary = root.SelectSingleNode("Coronary");
             // The old coronary entries are cleared before any image is written. If the tab holds
             // no images, the node is saved empty.
-            root1.RemoveAll();
+            coronary.RemoveAll();
 
             XmlElement node;
             string fileName = "";
@@ -210,7 +210,7 @@ namespace com.soltalin.medical.jalvelor
                         ii.Save(fileName);
                         node = xd.CreateElement("Image");  //新建节点
                         node.SetAttribute("ImageFile", fileName);
-                        root1.AppendChild(node);//将子节点添加到父节点中
+                        coronary.AppendChild(node);//将子节点添加到父节点中
                     }
                     break;
                 }
@@ -224,8 +224,8 @@ namespace com.soltalin.medical.jalvelor
                 // Titles are "LESION-OPERATION" in upper case. Either name may itself contain '-',
                 // so the title is matched against each lesion name followed by '-'.
                 string title = tabControl1.TabPages[k].Text;
-                XmlNodeList xxx = root.SelectNodes("Lesion");
-                foreach (XmlNode x in xxx)
+                XmlNodeList lesions = root.SelectNodes("Lesion");
+                foreach (XmlNode x in lesions)
                 {
                     // Titles were upper-cased on load, so the stored names are upper-cased to
                     // match.
@@ -233,8 +233,8 @@ namespace com.soltalin.medical.jalvelor
                     if (title.StartsWith(LesionName + "-", StringComparison.Ordinal))
                     {
                         string OperationName = title.Substring(LesionName.Length + 1);
-                        XmlNodeList xxxx = x.SelectNodes("Operation");
-                        foreach (XmlNode xx in xxxx)
+                        XmlNodeList operations = x.SelectNodes("Operation");
+                        foreach (XmlNode xx in operations)
                         {
                             if (OperationName == ((XmlElement)xx).GetAttribute("OperationName").ToUpper())
                             {
@@ -286,11 +286,11 @@ namespace com.soltalin.medical.jalvelor
             string name = btn.Name;
             // All five preset buttons share this handler. The grid size comes from the button name
             // after the three-character prefix: "btn3X3" gives "3X3", so 3 rows and 3 columns.
-            string no = name.Substring(3);
-            string[] num = no.Split('X');
-            if(num.Length > 1)
+            string key = name.Substring(3);
+            string[] keys = key.Split('X');
+            if(keys.Length > 1)
             {
-                if( int.TryParse(num[0],out int rows)&& int.TryParse(num[1], out int columns))
+                if( int.TryParse(keys[0],out int rows)&& int.TryParse(keys[1], out int columns))
                 {
                     foreach (TabPage i in tabControl1.TabPages)
                     {

@@ -831,17 +831,17 @@ namespace com.soltalin.medical.jalvelor
                     int index = SelectedIndex[j];
 
                     string fileName = string.Format("{0}_{1:D3}.avi", FileName, j + 1);
-                    AForge.Video.FFMPEG.VideoFileWriter writter = new AForge.Video.FFMPEG.VideoFileWriter();
+                    AForge.Video.FFMPEG.VideoFileWriter writer = new AForge.Video.FFMPEG.VideoFileWriter();
                     // Frame 0 sets the video width and height.
                     Bitmap bmp = GetImgsAt(index, 0) as Bitmap;
                     AForge.Video.FFMPEG.VideoCodec code = AForge.Video.FFMPEG.VideoCodec.MPEG4;
 
-                    writter.Open(fileName, bmp.Width, bmp.Height, Fps, code);
+                    writer.Open(fileName, bmp.Width, bmp.Height, Fps, code);
                     for (int i = 0; i < GetPicCoutAt(index); i++)
                     {
-                        writter.WriteVideoFrame(GetImgsAt(index, i) as Bitmap);
+                        writer.WriteVideoFrame(GetImgsAt(index, i) as Bitmap);
                     }
-                    writter.Close();
+                    writer.Close();
                 }
                 catch (Exception e)
                 {

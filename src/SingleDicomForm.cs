@@ -37,7 +37,7 @@ namespace com.soltalin.medical.jalvelor
             // The window opens on a single 1x1 cell.
             pictureBoxTable1.SetCells(1, 1);
 
-            MouseWheel += MainFile_MouseWheel;
+            MouseWheel += SingleDicomForm_MouseWheel;
 
 
             // Slider values 1..count map to image indexes 0..count-1 in trackBar1_MouseUp.
@@ -153,7 +153,7 @@ namespace com.soltalin.medical.jalvelor
 
         }
 
-        void MainFile_MouseWheel(object sender, MouseEventArgs e)
+        void SingleDicomForm_MouseWheel(object sender, MouseEventArgs e)
         {
             // A positive delta calls PageDown and a negative one calls PageUp. A zero delta
             // changes nothing.
